@@ -1,0 +1,40 @@
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+using System.Runtime.ExceptionServices;
+using System.Security;
+using ConfigFile;
+
+namespace ControlServer.Utils;
+
+internal partial class iniFileReader : iniFileOwner
+	{
+		[SpecialName]
+		public IIniFile op_MemberSelection()
+		{
+			// Returns null once the reader has been disposed.
+			ConfigFile.IIniFile file = this.file;
+			return file;
+		}
+
+		[HandleProcessCorruptedStateExceptions]
+		protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+		{
+			if (disposing)
+			{
+				try
+				{
+					// Unidle runs before the base drops the file reference; finally drops it even
+					// if this throws.
+					this.destructiveUnidleFile();
+				}
+				finally
+				{
+					base.Dispose(true);
+				}
+			}
+			else
+			{
+				base.Dispose(false);
+			}
+		}
+	}
