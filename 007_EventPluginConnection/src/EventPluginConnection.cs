@@ -1,3 +1,4 @@
+using System;
 using System.Collections;   // ArrayList
 using System.Runtime.Remoting.Channels;
 using System.Runtime.Remoting.Channels.Tcp;
@@ -32,6 +33,26 @@ namespace EventPluginConnection {
             prvIEventPluginControl = null;
         }
 
+        public void pubConnectToLoggerServer(string parURI) {
+            prvLoggerEventLog = (LoggerEventLog)Activator.GetObject(typeof(LoggerEventLog),
+                parURI + "/WellavexEventWinService/LoggerEventLog");
+            prvIEventPluginControl.pubSetLoggerEventLogInterface(prvLoggerEventLog);
+        }
+
+        public void pubDisconnectFromLoggerServer() {
+            prvIEventPluginControl.pubSetLoggerEventLogInterface(null);
+            prvLoggerEventLog = null;
+        }
+
+        public bool pubCheckConnection() {
+            try {
+                return prvLoggerEventLog.pubGetEventConnectionStatus();
+            }
+            catch {
+                return false;
+            }
+        }
+
         public string pubGetDefaultPort() {
             return "8089";
         }
@@ -39,8 +60,7 @@ namespace EventPluginConnection {
         }
 
         /// <summary>
-        /// Returns 0 while a logger is held and 1 otherwise; no shown code assigns
-        /// prvLoggerEventLog.
+        /// Returns 0 while a logger is held (from connect to disconnect) and 1 otherwise.
         /// </summary>
         public int pubGetServiceState() {
             if (prvLoggerEventLog != null)

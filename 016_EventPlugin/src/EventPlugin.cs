@@ -146,14 +146,11 @@ namespace EventPlugin
 					int tmpArrayListCount = tmpArrayList.Count;
 					for(int i = 0; i < tmpArrayListCount; i++)
 					{
-						// Each new entry displaces the oldest row, so the table size stays the
-						// same during this loop.
-						prvEventLogDataTable.Rows.RemoveAt(0);
 						prvAddEventToTable((EventPluginTypes.EventLogEntryInfo)tmpArrayList[i]);
 					}
 					prvNewEventArrayListMutex.ReleaseMutex();
 
-					// Trims again in case the table was already over the limit.
+					// Trims the oldest rows past the limit.
 					prvRemoveEventsFromTableIfNeed();
 					prvEventLogDataGrid.ResumeLayout();
 				}
