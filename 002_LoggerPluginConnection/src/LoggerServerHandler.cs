@@ -53,7 +53,15 @@ public class LoggerServerHandler
     /// server. Each pub method is a direct pass-through, so any exception the server call raises
     /// reaches the plugin unchanged.
     /// </summary>
-    private LoggerServer.IRealTimeLogger prvIRealTimeLogger = null;
+    private LoggerServer.IRealTimeLogger prvIRealTimeLogger = new LoggerServer.RealTimeLogger();
+
+    private LoggerServerHandler()
+    {
+    	prvIRealTimeLogger.Level += pubLevelEventHandler;
+    	prvIRealTimeLogger.LineName += pubLineNameEventHandler;
+    	prvIRealTimeLogger.VoxMode += pubVoxModeEventHandler;
+    	prvIRealTimeLogger.TrigerLevel += pubTrigerLevelEventHandler;
+    }
     #region LoggerPluginTypes.Events publishers
     //LoggerPluginTypes.dlgLevelEvent
     public event LoggerPluginTypes.dlgLevelEvent dlgLevel
