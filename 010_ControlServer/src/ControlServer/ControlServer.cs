@@ -45,6 +45,15 @@ namespace ControlServer
 
             pubParamList = new List<ConfigPluginTypes.Parameter_Info>();
         }
+
+        // index of the parameter named parName (case-insensitive), -1 when absent
+        public int prvFindParameterIndex(string parName)
+        {
+            for (int i = 0; i < pubParamList.Count; i++)
+                if (string.Compare(pubParamList[i].pubParameterName, parName, true) == 0)
+                    return i;
+            return -1;
+        }
     }
 
     // define list of sections found in the configuration
@@ -53,6 +62,16 @@ namespace ControlServer
     {
         public ExtSectionInfoList()
         {
+        }
+
+        // first section whose physical name (Line03) or base name (Line) is parName, -1 when absent
+        public int prvFindSectionIndex(string parName)
+        {
+            for (int i = 0; i < this.Count; i++)
+                if (string.Compare(this[i].pubPhysicalName, parName, true) == 0
+                    || string.Compare(this[i].pubAliases[0].pubSectionName, parName, true) == 0)
+                    return i;
+            return -1;
         }
     }
 
@@ -65,6 +84,43 @@ namespace ControlServer
         public DependencyInfoList(ExtSectionInfoList sections)
         {
             this.prvSectionList = sections;
+        }
+
+        /// <summary>
+        /// Runs every "value" dependency that has the parameter just changed in section
+        /// parSectionCount among its operands, and gives the new values of its targets: every
+        /// instance of an indexable target, or only the changed instance when the target is in it.
+        /// </summary>
+        public List<Parameter_Value> pubCheckDependency(int parSectionCount, string parParameterName)
+        {
+            List<Parameter_Value> result = new List<Parameter_Value>();
+            string sectionName = this.prvSectionList[parSectionCount].pubAliases[0].pubSectionName;
+            foreach (Dependency_Info dependency in this)
+            {
+                bool isOperand = false;
+                foreach (Parameter_FullName operand in dependency.pubParameterList)
+                    isOperand |= string.Compare(operand.pubSectionName, sectionName, true) == 0
+                        && string.Compare(operand.pubParameterName, parParameterName, true) == 0;
+                string value = isOperand && dependency.pubDependencyValue == "value" ? this.prvDependencyFormula(parSectionCount, dependency) : null;
+                if (value == null)
+                    continue;
+                int first = this.prvSectionList.prvFindSectionIndex(dependency.pubSectionName);
+                SectionInfo target = this.prvSectionList[first].pubAliases[0];
+                int last = first + 1;
+                if (target.pubSectionType == "indexable" && string.Compare(target.pubSectionName, sectionName, true) == 0)
+                {
+                    first = parSectionCount;
+                    last = first + 1;
+                }
+                else if (target.pubSectionType == "indexable")
+                    last = first + target.pubIndexableSectionNumber;
+                for (int i = first; i < last; i++)
+                {
+                    int parameter = this.prvSectionList[i].prvFindParameterIndex(dependency.pubParameterName);
+                    result.Add(new Parameter_Value(i, parameter, this.prvSectionList[i].pubParamList[parameter].pubValidate(value)));
+                }
+            }
+            return result;
         }
 
         /// <summary>
