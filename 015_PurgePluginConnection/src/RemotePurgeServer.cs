@@ -21,6 +21,16 @@ namespace PurgePluginConnection
 		// Fields
 		//
 		private PurgeServer.IPurgeInstance  prvIPurgeInstance;
+
+		public RemotePurgeServer()
+		{
+			prvIPurgeInstance = new PurgeServer.PurgeInstance();
+			prvIPurgeInstance.Purge             += pubPurgeEventHandler;
+			prvIPurgeInstance.PurgeLine         += pubPurgeLineEventHandler;
+			prvIPurgeInstance.PurgeDrive        += pubPurgeDriveEventHandler;
+			prvIPurgeInstance.PurgeDrivesNumber += pubPurgeDrivesNumberEventHandler;
+			prvIPurgeInstance.PurgeLinesNumber  += pubPurgeLinesNumberEventHandler;
+		}
 		//
 		// Properties
 		//
