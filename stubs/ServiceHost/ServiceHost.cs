@@ -31,6 +31,7 @@ namespace ServiceHost
 			AppDomain domain = AppDomain.CreateDomain(Path.GetFileNameWithoutExtension(exe), null, setup);
 			domain.Load(typeof(ServiceHost).Assembly.GetName());
 			domain.DoCallBack(HookRunService);
+			Console.CancelKeyPress += delegate(object sender, ConsoleCancelEventArgs e) { e.Cancel = true; domain.DoCallBack(RequestStop); };
 			return domain.ExecuteAssembly(exe);
 		}
 
@@ -43,10 +44,14 @@ namespace ServiceHost
 			runService.SetValue(null, Delegate.CreateDelegate(runService.FieldType, typeof(ServiceHost).GetMethod("Run", BindingFlags.Static | BindingFlags.NonPublic)));
 		}
 
+		static void RequestStop()
+		{
+			prvStopRequested.Set();
+		}
+
 		static void Run(ServiceBase[] services)
 		{
-			Console.CancelKeyPress += delegate(object sender, ConsoleCancelEventArgs e) { e.Cancel = true; prvStopRequested.Set(); };
-			Thread enter = new Thread(delegate() { if (Console.ReadLine() != null) prvStopRequested.Set(); });
+			Thread enter = new Thread(delegate() { if (Console.ReadLine() != null) RequestStop(); });
 			enter.IsBackground = true;
 			enter.Start();
 			MethodInfo onStart = typeof(ServiceBase).GetMethod("OnStart", BindingFlags.Instance | BindingFlags.NonPublic);
