@@ -1,7 +1,6 @@
 using System;
 using System.Xml.Serialization;
 using Common;
-using CommonTypes;
 
 using CControl = VuMeterLibrary.VuMeterControl;
 

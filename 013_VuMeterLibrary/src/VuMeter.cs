@@ -424,7 +424,7 @@ namespace VuMeterLibrary
       if(Height == 0 || Width == 0) return;
       curRight = 0;
       childRight = 0;
-      childHeight = (int) Font.GetHeight();
+      childHeight = TextRenderer.MeasureText("0", Font).Height;
       // Labels are centered vertically. The bar is placed 5 pixels higher than the labels.
       childTop = (Size.Height - childHeight) / 2;
 
