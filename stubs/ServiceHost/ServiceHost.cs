@@ -2,8 +2,8 @@
 // under Mono. The exe is named by the environment variable SERVICEHOST_EXE (an argument of ours
 // would reach the service's Main). It runs in a new AppDomain whose base is the exe's folder and
 // whose configuration is <exe>.config; ServiceBase.Run there starts the service with OnStart, waits
-// for Enter or Ctrl+C, then stops it with OnStop. Run in the background (stdin at its end), it runs
-// until it is killed.
+// for Enter or Ctrl+C, then stops it with OnStop, logging both as ServiceBase does when AutoLog is
+// set. Run in the background (stdin at its end), it runs until it is killed.
 using System;
 using System.IO;
 using System.Reflection;
@@ -59,12 +59,16 @@ namespace ServiceHost
 			foreach (ServiceBase service in services)
 			{
 				onStart.Invoke(service, new object[] { new string[0] });
+				if (service.AutoLog)
+					service.EventLog.WriteEntry("Service started successfully.");
 				Console.WriteLine(service.ServiceName + " started; Enter or Ctrl+C stops it.");
 			}
 			prvStopRequested.WaitOne();
 			foreach (ServiceBase service in services)
 			{
 				onStop.Invoke(service, null);
+				if (service.AutoLog)
+					service.EventLog.WriteEntry("Service stopped successfully.");
 				Console.WriteLine(service.ServiceName + " stopped.");
 			}
 		}
