@@ -16,6 +16,7 @@ namespace CSharpUtils {
 		public void start () {
 			if (queueProcessor == null) {
 				queueProcessor = new Thread (() => queueProcessorThread (queue));
+				queueProcessor.IsBackground = true;
 				queueProcessor.Start ();
 			}
 		}
@@ -36,6 +37,7 @@ namespace CSharpUtils {
 				queue = next;
 				queueProcessor.Abort ();
 				queueProcessor = new Thread (() => queueProcessorThread (queue));
+				queueProcessor.IsBackground = true;
 				queueProcessor.Start ();
 			}
 			// Requires start to have been called, since queueProcessor is dereferenced above when
