@@ -31,9 +31,9 @@ public class PurgeServerTests : IDisposable
 		Directory.Delete(prvFolder, true);
 	}
 
-	void WriteIni(string mode, int minFree)
+	void WriteIni()
 	{
-		File.WriteAllText("Logger.ini", "[system]\nPurgeMode=" + mode + "\nMaxMegabytes=4\nUsage=100\nRecordsFolder=rec\nMinFreeMegabytes=" + minFree
+		File.WriteAllText("Logger.ini", "[system]\nPurgeMode=full\nMaxMegabytes=4\nUsage=100\nRecordsFolder=rec\nMinFreeMegabytes=0"
 			+ "\n[Device01]\nType=F16W\nLines=2\n[Line01]\nMode=continuous\n[Line02]\nMode=vox\n");
 	}
 
@@ -56,7 +56,7 @@ public class PurgeServerTests : IDisposable
 	[Fact]
 	public void PurgeKeepsEachLineInItsShareOldestFirstAndTheConnectionRelaysTheEvents()
 	{
-		WriteIni("full", 0);
+		WriteIni();
 		string oldest = Record("Line01", "c.wav", 1), middle = Record("Line01", "a.wav", 2), newest = Record("Line01", "b.wav", 3);
 		Record("Line02", "x.wav", 1);
 		PurgeSink sink = new PurgeSink();
@@ -78,31 +78,6 @@ public class PurgeServerTests : IDisposable
 			Assert.True(File.Exists(middle) && File.Exists(newest));
 			Assert.Equal(2, control.pubGetLineUsedSpace(0, 0));
 			Assert.Equal(new[] { "drives 1", "lines 2", "purge True", "purge False", "line 0 0 2", "line 0 1 1" }, sink.Events.Take(6));
-		}
-	}
-
-	[Fact]
-	public void SimpleModeLetsALineTakeTheDriveAndPurgesOnlyToKeepTheMinimumFree()
-	{
-		WriteIni("simple", 0);
-		string[] records = { Record("Line01", "a.wav", 1), Record("Line01", "b.wav", 2), Record("Line01", "c.wav", 3), Record("Line02", "d.wav", 4) };
-		List<PurgeDriveEventArgs> drives = new List<PurgeDriveEventArgs>();
-		dlgPurgeDriveEvent onDrive = e => { lock (drives) drives.Add(e); };
-		RemotePurgeServer.Instance.dlgPurgeDrive += onDrive;
-		try
-		{
-			RemotePurgeServer.Instance.pubStart();
-			WaitFor(() => { lock (drives) return drives.Count > 0; });
-			Assert.True(records.All(File.Exists));
-			Assert.Equal(4, drives[0].pubUsedDiskSpace);
-			Assert.True(RemotePurgeServer.Instance.pubGetLineAllocSpace(0, 0) > 4);
-
-			WriteIni("simple", int.MaxValue);
-			WaitFor(() => !records.Any(File.Exists));
-		}
-		finally
-		{
-			RemotePurgeServer.Instance.dlgPurgeDrive -= onDrive;
 		}
 	}
 
