@@ -95,27 +95,11 @@ namespace LoggerServer
 			}
 		}
 
-		static Dictionary<string, Dictionary<string, string>> ReadIni(string file)
-		{
-			var ini = new Dictionary<string, Dictionary<string, string>>(StringComparer.OrdinalIgnoreCase);
-			Dictionary<string, string> section = null;
-			foreach (string raw in File.ReadAllLines(file))
-			{
-				string text = raw.Trim();
-				int eq = text.IndexOf('=');
-				if (text.StartsWith("[") && text.EndsWith("]"))
-					ini[text.Substring(1, text.Length - 2)] = section = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
-				else if (section != null && eq > 0)
-					section[text.Substring(0, eq).Trim()] = text.Substring(eq + 1).Trim();
-			}
-			return ini;
-		}
-
 		/// <summary>Reads the file; lines that keep their place raise events for what changed.</summary>
 		void Load()
 		{
 			DateTime time = File.GetLastWriteTimeUtc(prvFile);
-			var ini = ReadIni(prvFile);
+			var ini = LoggerIni.Read(prvFile);
 			var devices = new List<Line[]>();
 			for (int d = 1, n = 0; ini.ContainsKey("Device" + d.ToString("D2")); d++)
 			{

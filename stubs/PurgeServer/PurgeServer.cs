@@ -154,19 +154,7 @@ namespace PurgeServer
 			return changed;
 		}
 
-		static Dictionary<string, Dictionary<string, string>> ReadIni()
-		{
-			var ini = new Dictionary<string, Dictionary<string, string>>(StringComparer.OrdinalIgnoreCase);
-			Dictionary<string, string> section = null;
-			foreach (string text in File.ReadAllLines("Logger.ini"))
-			{
-				string line = text.Trim();
-				int eq = line.IndexOf('=');
-				if (line.StartsWith("[")) ini[line.Trim('[', ']')] = section = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
-				else if (section != null && eq > 0) section[line.Substring(0, eq).Trim()] = line.Substring(eq + 1).Trim();
-			}
-			return ini;
-		}
+		static Dictionary<string, Dictionary<string, string>> ReadIni() { return LoggerIni.Read("Logger.ini"); }
 
 		static long Key(Dictionary<string, Dictionary<string, string>> ini, string name) { return long.Parse(ini["system"][name]); }
 		static bool Full(Dictionary<string, Dictionary<string, string>> ini) { return ini["system"]["PurgeMode"].ToLower() == "full"; }
