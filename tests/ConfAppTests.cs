@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -97,6 +98,47 @@ public class ConfAppTests : IDisposable
 		Assert.True(plugin.Connections[0].Connected);
 		Assert.NotNull(plugin.Plugin.GetControl());
 		host.Release();
+	}
+
+	[Fact]
+	public void ConnectionIsReconnectedWhenTheServerComesBack()
+	{
+		ConfAppSettings s = new ConfAppSettings();
+		s.AdjustPluginSettings("ConfigPlugin", true, TestRemoting.Port.ToString());
+		s.WriteSettings();
+		PluginHost host = Host("ConfigPlugin\n");
+		HostedPlugin plugin = host.Plugins[0];
+		Assert.True(host.Poll(plugin));
+		prvPublished.Dispose();
+		Assert.False(host.Poll(plugin));
+		Assert.False(plugin.Connections[0].Connected);
+		prvPublished = TestRemoting.Publish(new ControlServer.LoggerConfig(prvIni, Path.Combine(prvDir, "LoggerCatalog.xml")), "ControlServer/LoggerConfig");
+		Assert.True(host.Poll(plugin));
+		host.Release();
+	}
+
+	[Fact]
+	public void WindowPlaceAndActivePluginAreKeptAcrossARestart()
+	{
+		ConfAppSettings s = new ConfAppSettings();
+		s.Location = new Point(120, 90);
+		s.ActivePluginName = "EventPlugin";
+		s.AdjustPluginSettings("ConfigPlugin", true, ClosedPort().ToString());
+		s.AdjustPluginSettings("EventPlugin", true, ClosedPort().ToString());
+		s.WriteSettings();
+		File.WriteAllText("plugin.cfg", "ConfigPlugin\nEventPlugin\n");
+		FormMain form = new FormMain();
+		form.Show();
+		TabControl tabs = form.Controls.OfType<TabControl>().Single();
+		Assert.Equal("Logger Event Log", tabs.SelectedTab.Text);
+		Assert.Equal(new Point(120, 90), form.Location);
+
+		tabs.SelectedIndex = 0;
+		form.Location = new Point(140, 110);
+		form.Close();
+		s = (ConfAppSettings)ConfAppSettings.ReadSettings();
+		Assert.Equal("ConfigPlugin", s.ActivePluginName);
+		Assert.Equal(new Point(140, 110), s.Location);
 	}
 
 	[Fact]

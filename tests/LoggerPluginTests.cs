@@ -100,6 +100,8 @@ public class LoggerPluginTests : IDisposable
 			form.Controls.Add(control);
 			form.Show();
 
+			((TabControl)Find(control, c => c is TabControl)).SelectedIndex = 1;
+			Raise(Meter(control, 8).Controls["prvLineNameLabel"], "OnMouseClick", new MouseEventArgs(MouseButtons.Left, 1, 2, 2, 0));
 			TextBox name = (TextBox)Meter(control, 8).Controls["prvLineNameTextBox"];
 			name.Text = "Studio B";
 			Raise(name, "OnKeyPress", new KeyPressEventArgs('\r'));
@@ -116,6 +118,8 @@ public class LoggerPluginTests : IDisposable
 			Assert.Equal("Studio B", Saved("Line08", "ChannelName"));
 			Assert.Equal("disable", Saved("Line05", "Mode"));
 			Assert.Equal("-13", Saved("Line02", "VoxTriggerLevel"));
+			plugin.CheckControl();
+			Assert.Equal("Studio B", Meter(control, 8).Controls["prvLineNameLabel"].Text);
 		}
 		finally
 		{

@@ -45,12 +45,13 @@ namespace VuMeterLibrary
       prvShowView();
     }
 
+    /// <summary> Meters go before their pages: Mono's TabControl fails when focus leaves a cleared page. </summary>
     public void Reset() {
-      prvPages.TabPages.Clear();
       foreach(VuMeter[] ch in prvMeters)
         foreach(VuMeter m in ch)
           m.Dispose();
       prvMeters = new VuMeter[0][];
+      prvPages.TabPages.Clear();
     }
 
     /// <summary> Builds a meter for every line; lines[ch] is the line count of channel ch. </summary>
