@@ -1170,7 +1170,7 @@ namespace ConfigPlugin
           if (prvSectionPropertyGrid.InvokeRequired)
               this.Invoke(new VoidDelegate(prvSetPropertyGridSafe));
           else
-              prvSectionPropertyGrid.SelectedObject = (object)this;
+              prvSectionPropertyGrid.SelectedObjects = new object[] { this };
       }
 
       /// <summary>
@@ -1281,7 +1281,7 @@ namespace ConfigPlugin
                           {
                               descr.pubSetCurrentValue(parameter_value.pubParameterValue);
 
-                              prvSectionPropertyGrid.SelectedObject = (object)this;
+                              prvSectionPropertyGrid.SelectedObjects = new object[] { this };
                               break; // кончены
                           }
                       }
@@ -2162,7 +2162,8 @@ namespace ConfigPlugin
                   curDescr.pubOnChangeValue = new OnChangeValue(pubSetParameterValue);
               } // if (fullParameterInfo.pubParameterEnable && ...)
           } // for (int j = 0; j < numberOfParameters; ++j)
-          prvSectionPropertyGrid.SelectedObject = (object)this;
+          // SelectedObjects rebuilds the grid every time; Mono's SelectedObject skips the object it shows
+          prvSectionPropertyGrid.SelectedObjects = new object[] { this };
       }// len method
 
       /// <summary>
