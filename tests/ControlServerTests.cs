@@ -113,6 +113,14 @@ public class ControlServerTests : IDisposable
 		Assert.True(prvConfig.SetParameterValue("system", "Days", "10"));
 		Assert.Equal("10000", prvConfig.GetParameterValue("system", "MaxMegabytes"));
 		Assert.Equal("10000", IniValue("system", "MaxMegabytes"));
+
+		// an operand the configuration lacks yields no value, and the edit itself is still saved
+		string catalog = Path.Combine(prvFolder, "LoggerCatalog.xml");
+		File.WriteAllText(catalog, System.Text.RegularExpressions.Regex.Replace(File.ReadAllText(catalog), "MBPerDay(</pubParameterName>\\s*<pubSectionName>)", "NoSuchKey$1"));
+		ControlServer.LoggerConfig missing = new ControlServer.LoggerConfig(prvIni, catalog);
+		Assert.True(missing.SetParameterValue("system", "Days", "3"));
+		Assert.Equal("3", IniValue("system", "Days"));
+		Assert.Equal("10000", IniValue("system", "MaxMegabytes"));
 	}
 
 	[Fact]

@@ -107,5 +107,16 @@ public class EventLogTests : IClassFixture<EventLogFixture>
 		Assert.Equal("later 1", ((EventLogEntryInfo)after[0]).pubMessage);
 		Assert.Equal("later 2", ((EventLogEntryInfo)after[1]).pubMessage);
 		Assert.Empty(prvFixture.Log.pubGetEventLogArrayStartingFrom(((EventLogEntryInfo)last[2]).pubIndex));
+		Assert.Equal(((EventLogEntryInfo)last[2]).pubIndex, prvFixture.Log.pubGetCurrentIndex());
+	}
+
+	[Fact]
+	public void TimeFilterGivesOnlyTheEntriesInItsRange()
+	{
+		EventLog.WriteEntry("BraneNo", "in range");
+		DateTime now = DateTime.Now;
+		ArrayList inRange = prvFixture.Log.pubGetEventLogFilteredByTimeArray(now.AddMinutes(-1), now.AddMinutes(1));
+		Assert.Equal("in range", ((EventLogEntryInfo)inRange[inRange.Count - 1]).pubMessage);
+		Assert.Empty(prvFixture.Log.pubGetEventLogFilteredByTimeArray(now.AddHours(1), now.AddHours(2)));
 	}
 }

@@ -95,6 +95,7 @@ public class LoggerPluginTests : IDisposable
 		Form form = new Form { Size = new Size(800, 400) };
 		try
 		{
+			plugin.CheckControl();
 			Control control = plugin.GetControl();
 			control.Dock = DockStyle.Fill;
 			form.Controls.Add(control);
@@ -170,6 +171,8 @@ public class LoggerPluginTests : IDisposable
 			name.Text = "Studio";
 			Raise(name, "OnKeyPress", new KeyPressEventArgs('\r'));
 
+			((VuMeter)Meter(control, 6)).pubResetModes();
+			control.SetLineRecordingModes(1, 1, new string[] { "CNT", "VOX", "OFF" });
 			Meter(control, 6).Controls["prvLineModeLabel"].ContextMenu.MenuItems[1].PerformClick();
 
 			Control bar = Meter(control, 7).Controls["prvProgressBar"];

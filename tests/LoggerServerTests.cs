@@ -17,7 +17,7 @@ public class LoggerServerTests : IDisposable
 		public ICommon Common;
 		public IReflectionControl Reflection;
 		public int Levels;
-		public bool Throws;
+		public bool Throws, NoEvents;
 		public Control GetControl() { return null; }
 		public string GetCaption() { return ""; }
 		public Icon GetIcon() { return null; }
@@ -27,7 +27,7 @@ public class LoggerServerTests : IDisposable
 		public void Connected(string name) { }
 		public void CheckControl() { }
 		public void ReleasePlugin() { }
-		public IReflectionEvent pubGetIReflectionEventInterface() { return this; }
+		public IReflectionEvent pubGetIReflectionEventInterface() { return NoEvents ? null : this; }
 		public void pubSetReflectionControlInterface(IReflectionControl r) { Reflection = r; }
 		public void pubSetCommonInterface(ICommon c) { Common = c; }
 		public void pubValidate() { }
@@ -100,6 +100,12 @@ public class LoggerServerTests : IDisposable
 			Assert.Equal(-12, sink.Reflection.pubGetTrigerLevel(1, 0));
 			WaitFor(() => sink.Levels > 0);
 			Assert.True(sink.Levels > 0);
+
+			// a plug-in with no event sink still gets the devices in the status bar
+			LoggerPluginConnection.LoggerPluginConnection bare = new LoggerPluginConnection.LoggerPluginConnection();
+			bare.pubAttachToPlugin(new Sink { NoEvents = true });
+			bare.pubConnectToLoggerServer(TestRemoting.Uri);
+			Assert.Equal(2, bare.pubGetStatusBarArgs().pubString.Split(';').Length);
 
 			Assert.Equal(0, connection.pubGetServiceState());
 			LoggerServerHandler.Instance.pubStopServer();

@@ -69,11 +69,10 @@ namespace LoggerPluginConnection
 			//create remoting object instances of DRI service
 			LoggerInformation=(CommonInformation)Activator.GetObject(typeof(CommonInformation),
 				parURI+"/BraneNo/CommonInformation");
-			// The reflection proxy is created only when the plugin supplied an event sink;
-			// otherwise reflection stays null and no event code touches it.
-			if (prvILoggerEvent != null)
-				reflection=(LineLevelReflection)Activator.GetObject(typeof(LineLevelReflection),
-					parURI+"/BraneNo/LineLevelReflection");
+			// The reflection proxy is created for every plugin, as the status bar reads the channel
+			// information through it; events are only set on it when the plugin supplied a sink.
+			reflection=(LineLevelReflection)Activator.GetObject(typeof(LineLevelReflection),
+				parURI+"/BraneNo/LineLevelReflection");
 			//Set output objects:	
 			prvILoggerPluginControl.pubSetCommonInterface((ICommon)LoggerInformation);
 			if (prvILoggerEvent!=null)
@@ -138,7 +137,7 @@ namespace LoggerPluginConnection
 		//-----------------------------------------
 		public void pubDisconnectFromLoggerServer()
 		{
-			prvILoggerPluginControl.pubSetCommonInterface((ICommon)LoggerInformation);
+			prvILoggerPluginControl.pubSetCommonInterface(null);
 
 			// Events were only ever set when an event sink exists, so there is nothing to reset
 			// otherwise.

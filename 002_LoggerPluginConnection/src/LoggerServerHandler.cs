@@ -551,7 +551,7 @@ public class LoggerServerHandler
         // With no subscribers the notification is dropped silently. The level array is handed on
         // as the same object, not copied or checked.
         if(levelArrayEvent!=null)
-            levelArrayEvent(parChannelNumber,parLevelArray);
+            levelArrayEvent?.Invoke(parChannelNumber,parLevelArray);
     }//an action (call when LoggerServer_LevelArray fire)
 
     //an action (call when LoggerServer_Level fire) , use in this class and other
@@ -574,7 +574,7 @@ public class LoggerServerHandler
     		// Subscribers run synchronously on the caller's thread in the order they subscribed.
     		// An exception from one skips the rest and propagates back to whoever raised the
     		// notification.
-    		levelEvent(theEventArgs);
+    		levelEvent?.Invoke(theEventArgs);
     	}
     }//an action (call when LoggerServer_Level fire)
     
@@ -594,7 +594,7 @@ public class LoggerServerHandler
     		
     		// Runs every voxModeEvent handler synchronously; a throwing handler stops later
     		// handlers and reaches the caller.
-    		voxModeEvent(theEventArgs);
+    		voxModeEvent?.Invoke(theEventArgs);
     	}
     }//an action (call when LoggerServer_VoxMode fire)
     
@@ -614,7 +614,7 @@ public class LoggerServerHandler
     		
     		// Handlers run synchronously in subscription order; exceptions propagate to the
     		// caller.
-    		trigerLevelEvent(theEventArgs);
+    		trigerLevelEvent?.Invoke(theEventArgs);
     	}
     }//an action (call when LoggerServer_TrigerLevel fire)
     
@@ -633,7 +633,7 @@ public class LoggerServerHandler
     		
     		// Handlers run synchronously in subscription order; exceptions propagate to the
     		// caller.
-    		channelInfoEvent(theEventArgs);
+    		channelInfoEvent?.Invoke(theEventArgs);
     	}
     }//an action (call when LoggerServer_ChannelInfo fire)
     
@@ -655,7 +655,7 @@ public class LoggerServerHandler
     		
     		// Handlers run synchronously in subscription order; exceptions propagate to the
     		// caller.
-    		allocatedSpaceEvent(theEventArgs);
+    		allocatedSpaceEvent?.Invoke(theEventArgs);
     	}
     }//an action (call when LoggerServer_AllocatedSpace fire)
     
@@ -674,7 +674,7 @@ public class LoggerServerHandler
     		
     		// Handlers run synchronously in subscription order; exceptions propagate to the
     		// caller.
-    		localPathEvent(theEventArgs);
+    		localPathEvent?.Invoke(theEventArgs);
     	}
     }//an action (call when LoggerServer_LocalPath fire)
     
@@ -694,7 +694,7 @@ public class LoggerServerHandler
     		
     		// Handlers run synchronously in subscription order; exceptions propagate to the
     		// caller.
-    		lineNameEvent(theEventArgs);
+    		lineNameEvent?.Invoke(theEventArgs);
     	}
     }//an action (call when LoggerServer_LineName fire)
     

@@ -16,8 +16,9 @@ public class Server
         if (!(controller.Status == ServiceControllerStatus.Stopped || controller.Status == ServiceControllerStatus.StopPending))
         {
             Console.WriteLine("Stopping service, please start it again if needed...");
-            // Stop only requests stopping and returns without waiting for the Stopped state.
+            // Stop only requests stopping, so the Stopped state is waited for before serving.
             controller.Stop();
+            controller.WaitForStatus(ServiceControllerStatus.Stopped);
             Console.WriteLine("Service was stopped.");
         }
 

@@ -69,7 +69,7 @@ namespace EventPluginConnection {
             EventLogEntryCollection locColl = EventServer.WELLAVEXLog.pubWELLAVEXLog.pubEventLog.Entries;
             ArrayList locArr = null;
             int locCount = locColl.Count;
-            int locCurrEvntIndx = 0;
+            int locCurrEvntIndx = EventServerHandler.pubEventServerHandler.pubPrevIndex;
             
             
             if (locCount != 0) {
@@ -102,8 +102,8 @@ namespace EventPluginConnection {
                     i++;
                 }
             }
-            // This runs even when nothing was read, so pubPrevIndex is reset to 0 for an empty log
-            // or an empty tail.
+            // Starts from the current value, so pubPrevIndex is left unchanged for an empty log or
+            // an empty tail.
             EventServerHandler.pubEventServerHandler.pubPrevIndex = locCurrEvntIndx;
             return locArr;
         }
@@ -147,11 +147,12 @@ namespace EventPluginConnection {
             int d = locColl.Count;
             int i = 0;
             
-            // The time bounds are not applied; every entry is returned, and there is no catch, so
-            // a failed read is thrown to the caller.
+            // Only entries from parBegin to parEnd are returned; there is no catch, so a failed
+            // read is thrown to the caller.
             while (i < d) {
                 EventLogEntryInfo locEvntItem = new EventLogEntryInfo(locColl[i]);
-                locArr.Add(locEvntItem);
+                if (locEvntItem.pubTime >= parBegin && locEvntItem.pubTime <= parEnd)
+                    locArr.Add(locEvntItem);
                 i++;
             }
             return locArr;

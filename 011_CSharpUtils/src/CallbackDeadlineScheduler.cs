@@ -24,11 +24,15 @@ namespace CSharpUtils {
 			if (queueProcessor != null) {
 				queueProcessor.Abort ();
 				queueProcessor = null;
+				// The aborted call never completes; clear it so it does not expire later.
+				queue.MarkAsCompleted (null);
 			}
 		}
 		
 		public void schedule (Delegate[] container, CallerDelegate caller, RemoverDelegate remover) {
 			CallbackQueue next;
+			// One caller at a time, so two callers can't both replace the queue and start threads.
+			lock (this) {
 			// Expiry is only checked when new work arrives, so a stalled call is noticed on the
 			// next schedule, not at the deadline itself.
 			if ((next = queue.CheckExpiry ()) != null) {
@@ -43,6 +47,7 @@ namespace CSharpUtils {
 			// Requires start to have been called, since queueProcessor is dereferenced above when
 			// a call expires.
 			queue.Add (container, caller, remover);
+			}
 		}
 		
 		private static void queueProcessorThread (CallbackQueue q) {

@@ -33,12 +33,12 @@ namespace CSharpUtils {
 		}
 		
 		protected void prtWriteSettings (String prtFileName, Type prtType) {
-			TextWriter tw = new StreamWriter (prtFileName);
+			using (TextWriter tw = new StreamWriter (prtFileName)) {
 			XmlSerializer s = new XmlSerializer (prtType);
 			// Serializes this instance, so prtType must be this object's type or a base
 			// XmlSerializer accepts for it.
 			s.Serialize (tw, this);
-			tw.Close ();
+			}
 		}
 	}
 	

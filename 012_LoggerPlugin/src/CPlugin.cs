@@ -95,7 +95,8 @@ namespace LoggerPlugin {
 		public void CheckControl() {
 			lock (control_lock) {
 			LoggerConfigKeeper.ConfigSnapshot s = configkeeper.ExtractConfig();
-			if (s == null)
+			// Nothing to refresh until a snapshot exists and GetControl has built the control.
+			if (s == null || control == null)
 				return;
 			
 			// A significant change rebuilds the whole control. Otherwise only the live per-line
@@ -107,7 +108,7 @@ namespace LoggerPlugin {
 				RefreshLines(s);
 			}
 			
-			// Status is only refreshed when a config snapshot was available.
+			// Status is only refreshed when a config snapshot and the control were available.
 			LoggerConfigKeeper.StatusInfo si = configkeeper.ExtractStatus();
 			if (si == null)
 				return;

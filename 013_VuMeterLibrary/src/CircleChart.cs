@@ -184,6 +184,12 @@ namespace VuMeterLibrary
       {
         components.Dispose();
       }
+      if(disposing) {
+        prtBlackPen.Dispose();
+        foreach(Brush brush in new Brush[] { prtFreeSpaceBrush, prtRecordsSpaceBrush, prtOtherSpaceBrush,
+          prtFreeAllocatedBrush, prtRecordsAllocatedBrush, prtOtherAllocatedBrush })
+          brush.Dispose();
+      }
       base.Dispose(disposing);
     }
 

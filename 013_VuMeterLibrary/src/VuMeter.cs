@@ -224,6 +224,7 @@ namespace VuMeterLibrary
 
     public void pubResetModes() {
       prvRecModeMenu.MenuItems.Clear();
+      currentModes = new string[0];
     }
     /// <summary>
     /// The menu is only rebuilt when the list differs in length or in any entry. This avoids piling
@@ -241,8 +242,8 @@ namespace VuMeterLibrary
         }
       }
       if(!identical) {
-        currentModes = modes;
         pubResetModes();
+        currentModes = modes;
         for(int i = 0; i < currentModes.Length; i++)
           pubAddRecMode(currentModes[i]);
       }
@@ -282,6 +283,7 @@ namespace VuMeterLibrary
     public void pubSetLevelPostfix(string parPostfix) {
       if(prvLevelPostfix != parPostfix) {
         prvLevelPostfix = parPostfix;
+        prvLevelLabel.Text = prvdBmLevel.ToString(prvPrecision) + prvLevelPostfix;
         prvComputeInternalSizes();
       }
       Refresh();
@@ -465,8 +467,9 @@ namespace VuMeterLibrary
       }
       else {
         // If there is no room for text, every label is hidden and the bar fills the full height
-        // starting at x = 0.
+        // starting at x = 0 and y = 0 (it is placed 5 pixels above childTop).
         childHeight = Height;
+        childTop = 5;
         
         prvLineNumberLabel.Visible = false;
         prvLineModeLabel.Visible = false;
@@ -505,6 +508,7 @@ namespace VuMeterLibrary
           if(pubLineNameHandler != null)
             pubLineNameHandler(prvLineNumber, prvLineNameTextBox.Text);
           prvLineNameLabel.Text = prvLineNameTextBox.Text;
+          prvLineName = prvLineNameTextBox.Text;
         }
       } 
       else if(e.KeyChar == 27) {

@@ -68,6 +68,7 @@ namespace VuMeterLibrary
             if (prvFirstBrushColor != parFirstBrushColor)
             {
                 prvFirstBrushColor = parFirstBrushColor;
+                prvFirstBrushColored.Dispose();
                 prvFirstBrushColored = new SolidBrush(prvFirstBrushColor);
                 // The new brush goes into use only if coloured mode is on. Otherwise it waits
                 // until pubSetColoured switches modes.
@@ -87,6 +88,7 @@ namespace VuMeterLibrary
             if (prvSecondBrushColor != parSecondBrushColor)
             {
                 prvSecondBrushColor = parSecondBrushColor;
+                prvSecondBrushColored.Dispose();
                 prvSecondBrushColored = new SolidBrush(prvSecondBrushColor);
                 if (prvColoured) prvSecondBrush = prvSecondBrushColored;
                 if (Width != 0 && Height != 0) Invalidate();
@@ -103,6 +105,7 @@ namespace VuMeterLibrary
             if (prvThirdBrushColor != parThirdBrushColor)
             {
                 prvThirdBrushColor = parThirdBrushColor;
+                prvThirdBrushColored.Dispose();
                 prvThirdBrushColored = new SolidBrush(prvThirdBrushColor);
                 if (prvColoured) prvThirdBrush = prvThirdBrushColored;
                 if (Width != 0 && Height != 0) Invalidate();
@@ -119,6 +122,7 @@ namespace VuMeterLibrary
             if (prvFirstBrushGrayColor != parFirstBrushGrayColor)
             {
                 prvFirstBrushGrayColor = parFirstBrushGrayColor;
+                prvFirstBrushGray.Dispose();
                 prvFirstBrushGray = new SolidBrush(prvFirstBrushGrayColor);
                 // The gray brush goes into use only while coloured mode is off.
                 if (!prvColoured) prvFirstBrush = prvFirstBrushGray;
@@ -136,6 +140,7 @@ namespace VuMeterLibrary
             if (prvSecondBrushGrayColor != parSecondBrushGrayColor)
             {
                 prvSecondBrushGrayColor = parSecondBrushGrayColor;
+                prvSecondBrushGray.Dispose();
                 prvSecondBrushGray = new SolidBrush(prvSecondBrushGrayColor);
                 if (!prvColoured) prvSecondBrush = prvSecondBrushGray;
                 if (Width != 0 && Height != 0) Invalidate();
@@ -152,6 +157,7 @@ namespace VuMeterLibrary
             if (prvThirdBrushGrayColor != parThirdBrushGrayColor)
             {
                 prvThirdBrushGrayColor = parThirdBrushGrayColor;
+                prvThirdBrushGray.Dispose();
                 prvThirdBrushGray = new SolidBrush(prvThirdBrushGrayColor);
                 if (!prvColoured) prvThirdBrush = prvThirdBrushGray;
                 if (Width != 0 && Height != 0) Invalidate();
@@ -165,7 +171,8 @@ namespace VuMeterLibrary
         /// </param>
         public void pubSetTriggerPointyColor(Color parTriggerPointyColor)
         {
-            // No equality check here, so every call creates a brush and repaints.
+            // No equality check here, so every call replaces the brush and repaints.
+            prvTriggerPointBrush.Dispose();
             prvTriggerPointBrush = new SolidBrush(parTriggerPointyColor);
             if (Width != 0 && Height != 0) Invalidate();
         }
@@ -431,6 +438,9 @@ namespace VuMeterLibrary
                 {
                     components.Dispose();
                 }
+                foreach (Brush lvBrush in new Brush[] { prvTriggerPointBrush, prvFirstBrushColored, prvSecondBrushColored,
+                    prvThirdBrushColored, prvFirstBrushGray, prvSecondBrushGray, prvThirdBrushGray })
+                    lvBrush.Dispose();
             }
             base.Dispose(disposing);
         }
@@ -491,12 +501,12 @@ namespace VuMeterLibrary
                 if (lvPos < lvGreenPos)
                 {
                     lvGraphics.FillRectangle(prvFirstBrush, prvLeftFreeSpace,
-                        lvTop, lvPos, Height);
+                        lvTop, lvPos - prvLeftFreeSpace, Height);
                 }
                 else
                 {
                     lvGraphics.FillRectangle(prvFirstBrush, prvLeftFreeSpace,
-                        lvTop, lvGreenPos, Height);
+                        lvTop, lvGreenPos - prvLeftFreeSpace, Height);
                     if (lvPos <= lvYellowPos)
                     {
                         lvGraphics.FillRectangle(prvSecondBrush, lvGreenPos,

@@ -15,5 +15,11 @@ namespace System.ServiceProcess
 		public ServiceControllerStatus Status { get { return ServiceControllerStatus.Stopped; } }
 
 		public void Stop() { throw new InvalidOperationException("Cannot stop " + prvName + " service on computer '.'."); }
+
+		public void WaitForStatus(ServiceControllerStatus desiredStatus)
+		{
+			while (Status != desiredStatus)
+				Threading.Thread.Sleep(250);
+		}
 	}
 }

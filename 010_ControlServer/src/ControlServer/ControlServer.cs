@@ -185,11 +185,11 @@ namespace ControlServer
 
         private string prvMultiplyP1ByP2(int parSectionCount, ArrayList parParameterList)
         {
-            // Expects at least two entries that both resolve to parameters of type int; other
-            // types are logged and give null.
+            // Expects at least two entries that both resolve to parameters of type int; a missing
+            // parameter or other types are logged and give null.
             Parameter_Info first = this.prvGetParameter_Info(parSectionCount, (Parameter_FullName)parParameterList[0]);
             Parameter_Info second = this.prvGetParameter_Info(parSectionCount, (Parameter_FullName)parParameterList[1]);
-            if (string.Compare(first.pubParameterType, "int", false) == 0
+            if (first != null && second != null && string.Compare(first.pubParameterType, "int", false) == 0
                 && string.Compare(second.pubParameterType, "int", false) == 0)
             {
                 // int.Parse throws on non-numeric text. Example: values 6 and 7 give "42".
@@ -204,14 +204,14 @@ namespace ControlServer
         {
             // Passes the first parameter's updated value through unchanged.
             Parameter_Info parameter_Info = this.prvGetParameter_Info(parSectionCount, (Parameter_FullName)parParameterList[0]);
-            return parameter_Info.pubGetUpdatedParameterValue();
+            return parameter_Info == null ? null : parameter_Info.pubGetUpdatedParameterValue();
         }
 
         private string prvDivideP1ByP2(int parSectionCount, ArrayList parParameterList)
         {
             Parameter_Info first = this.prvGetParameter_Info(parSectionCount, (Parameter_FullName)parParameterList[0]);
             Parameter_Info second = this.prvGetParameter_Info(parSectionCount, (Parameter_FullName)parParameterList[1]);
-            if (string.Compare(first.pubParameterType, "int", false) == 0
+            if (first != null && second != null && string.Compare(first.pubParameterType, "int", false) == 0
                 && string.Compare(second.pubParameterType, "int", false) == 0)
             {
                 int dividend = int.Parse(first.pubGetUpdatedParameterValue());
@@ -237,6 +237,8 @@ namespace ControlServer
             string prefix = parConstantStringList[0] as string;
             string separator = parConstantStringList[1] as string;
             string suffix = parConstantStringList[2] as string;
+            if (first == null || second == null)
+                return null;
             // Example: constants "(", ",", ")" with values 1 and 2 give "(1,2)". A null constant
             // adds nothing.
             return prefix + first.pubGetUpdatedParameterValue() + separator + second.pubGetUpdatedParameterValue() + suffix;
@@ -247,6 +249,8 @@ namespace ControlServer
             Parameter_Info parameter_Info = this.prvGetParameter_Info(parSectionCount, (Parameter_FullName)parParameterList[0]);
             string str1 = parConstantStringList[0] as string;
             string str2 = parConstantStringList[1] as string;
+            if (parameter_Info == null)
+                return null;
             string value = parameter_Info.pubGetUpdatedParameterValue();
             // Case-insensitive match; without a match the result is null, not the unchanged value.
             if (string.Compare(value, str1, true) == 0)
