@@ -155,24 +155,30 @@ namespace VuMeterLibrary
     }
 
     /// <summary>
-    /// Each call to a Resource1 property loads a fresh bitmap, and every brush keeps the image it
-    /// was built from.
+    /// Each call to a Resource1 property loads a fresh bitmap; every brush keeps its own copy of
+    /// the image, so the bitmap is released once its brush is made.
     /// </summary>
     protected void prtInitializeBrushes() {
       prtBlackPen = new Pen(Color.Black, 1);
 	    Bitmap b = VuMeterLibrary.Resource1.free_allocated;
       prtFreeAllocatedBrush = new TextureBrush(b);
+      b.Dispose();
       b = VuMeterLibrary.Resource1.other_allocated1;
       prtOtherAllocatedBrush = new TextureBrush(b);
+      b.Dispose();
       b = VuMeterLibrary.Resource1.records_allocated;
       prtRecordsAllocatedBrush = new TextureBrush(b);
+      b.Dispose();
 
       b = VuMeterLibrary.Resource1.free_;
       prtFreeSpaceBrush = new TextureBrush(b);
+      b.Dispose();
       b = VuMeterLibrary.Resource1.other_;
       prtOtherSpaceBrush = new TextureBrush(b);
+      b.Dispose();
       b = VuMeterLibrary.Resource1.records_;
       prtRecordsSpaceBrush = new TextureBrush(b);
+      b.Dispose();
     }
 
     //---------------------
