@@ -79,6 +79,27 @@ public class EventLogTests : IClassFixture<EventLogFixture>
 	}
 
 	[Fact]
+	public void AMessageForTheNextEntryShowsItInTheView()
+	{
+		EventLog.WriteEntry("BraneNo", "shown on connecting");
+		CPlugin plugin = Connect(false, 200);
+		Control control = plugin.GetControl();
+		control.CreateControl();
+		Assert.True(control.IsHandleCreated);
+		DataView view = View(control);
+		EventLog.WriteEntry("BraneNo", "told by message");
+		EventLogEntryCollection entries = new EventLog("Application").Entries;
+		plugin.pubMessageEvent(new EventLogEntryInfo(entries[entries.Count - 1]));
+		for (int i = 0; i < 40 && (string)view[view.Count - 1]["Message"] != "told by message"; i++)
+		{
+			Application.DoEvents();
+			Thread.Sleep(25);
+		}
+		Assert.Equal("told by message", view[view.Count - 1]["Message"]);
+		plugin.ReleasePlugin();
+	}
+
+	[Fact]
 	public void OnlyLoggerEventsShowsTheSuiteSourcesAlone()
 	{
 		EventLog.WriteEntry("OtherProgram", "not the logger's");

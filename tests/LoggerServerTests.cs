@@ -111,6 +111,41 @@ public class LoggerServerTests : IDisposable
 		}
 	}
 
+	/// <summary>A sink that keeps the highest level handed to it on the thread that shows the plug-in.</summary>
+	public class ShownLevelSink : Sink, IReflectionEvent
+	{
+		public Thread Shower;
+		public int Highest = -1;
+		public new void pubLevelEvent(LevelEventArgs e)
+		{
+			if (Thread.CurrentThread == Shower)
+				Highest = Math.Max(Highest, e.pubLevel);
+		}
+	}
+
+	[Fact]
+	public void ShowingThePluginHandsItEachLinesLevel()
+	{
+		ShownLevelSink sink = new ShownLevelSink();
+		LoggerPluginConnection.LoggerPluginConnection connection = new LoggerPluginConnection.LoggerPluginConnection();
+		connection.pubAttachToPlugin(sink);
+		connection.pubConnectToLoggerServer(TestRemoting.Uri);
+		try
+		{
+			Func<int> loudest = () => Math.Max(Math.Max(sink.Reflection.pubGetLevel(0, 0), sink.Reflection.pubGetLevel(0, 1)),
+				Math.Max(sink.Reflection.pubGetLevel(0, 2), sink.Reflection.pubGetLevel(1, 0)));
+			for (int i = 0; i < 800 && loudest() <= 30; i++)
+				Thread.Sleep(25);
+			sink.Shower = Thread.CurrentThread;
+			connection.pubPluginVisibleChanged(true);
+			Assert.True(sink.Highest > 0);
+		}
+		finally
+		{
+			connection.pubDisconnectFromLoggerServer();
+		}
+	}
+
 	[Fact]
 	public void SubscriberWhoseCallThrowsIsDroppedWhileAnotherStillHears()
 	{

@@ -164,7 +164,7 @@ namespace F16WGainWPF {
 		private void worker_OnRunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e) {
 			EnableControls(true);
 			prbOperation.Value = 0;
-			lblOperationStatus.Content = "Complete.";
+			lblOperationStatus.Content = e.Error == null ? "Complete." : "Failed: " + e.Error.Message;
 			// Re-read after writing so the controls show what the device actually holds.
 			ReloadSettings(currentDevice);
 		}

@@ -73,7 +73,7 @@ namespace EventPlugin
 			int tmpReceivedIndex = parEvent.pubIndex - 1;
 			bool tmpFlagReloadEvents = false;
 
-			// Until a first entry has been shown, every message is queued with no ordering check.
+			// Until a first entry has been shown, every message is shown with no ordering check.
 			if(prvPreviousEventIndexExist)
 			{
 				tmpPreviousEventIndex = prvPreviousEventIndex;
@@ -92,7 +92,10 @@ namespace EventPlugin
 			}
 
 			if(!tmpFlagReloadEvents)
-				prvNewEventArrayList.Add(parEvent);
+			{
+				prvAddEventToTable(parEvent);
+				prvRemoveEventsFromTableIfNeed();
+			}
 
 			// Released before the reload, which takes the same mutex itself.
 			prvNewEventArrayListMutex.ReleaseMutex();
@@ -553,9 +556,10 @@ namespace EventPlugin
         public void pubMessageEvent(EventPluginTypes.EventLogEntryInfo parEvent)
         {
 			// Messages arrive off the UI thread, so they are posted to the control's thread.
-			// Messages that arrive before a control exists are dropped.
-			if(prvEventControl != null)
-				prvEventControl.BeginInvoke(new MethodInvoker(delegate{prvEventControl.pubMessageEvent(parEvent);}));
+			// Messages that arrive before a control and its window handle exist are dropped.
+			CEventControl tmpEventControl = prvEventControl;
+			if(tmpEventControl != null && tmpEventControl.IsHandleCreated)
+				tmpEventControl.BeginInvoke(new MethodInvoker(delegate{tmpEventControl.pubMessageEvent(parEvent);}));
         }
     }
 }

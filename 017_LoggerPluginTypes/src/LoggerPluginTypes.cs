@@ -60,6 +60,7 @@ namespace LoggerPluginTypes
 			pubLineNumber		= parLineNumber;
 			// The values are read from the recorder at construction time, so the object is a
 			// snapshot and does not follow later changes.
+			pubLevel			= parIReflectionControl.pubGetLevel(pubChannelNumber, pubLineNumber);
 			pubDBmLevel			= parIReflectionControl.pubGetdBmLevel(pubChannelNumber, pubLineNumber);
 			pubEnableRecord		= parIReflectionControl.pubGetEnableRecord(pubChannelNumber, pubLineNumber);
 		}
