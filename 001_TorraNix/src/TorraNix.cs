@@ -44,7 +44,7 @@ namespace TorraNix
 		public TorraNix()
 		{
 			AutoLog = false;
-			CanPauseAndContinue = true;
+			CanPauseAndContinue = false;
 			ServiceName = "TorraNix";
 			// Must run before the purge server instance is fetched, since the working directory
 			// and remoting need to be configured first.
@@ -65,8 +65,8 @@ namespace TorraNix
 					|| System.Environment.GetCommandLineArgs()[1].ToLower() == "/install" )
 				{
 					Log("Installing the service");
-					// The returned success flag is ignored, so a failed install or uninstall
-					// leaves no trace beyond this line.
+					// The returned success flag is ignored; a failed install or uninstall traces
+					// its exception.
 					SelfInstaller.InstallMe();
 				}
 				else if( System.Environment.GetCommandLineArgs()[1].ToLower() == "-uninstall" 
@@ -104,13 +104,14 @@ namespace TorraNix
 
 		public static bool InstallMe()
 		{
-			// Any installer exception is swallowed and reported only as false.
+			// Any installer exception is traced and reported as false.
 			try
 			{
 				ManagedInstallerClass.InstallHelper( new string[] { _exePath } );
 			}
-			catch
+			catch(Exception e)
 			{
+				Trace.WriteLine("TorraNix: install failure: "+e.ToString());
 				return false;
 			}
 			return true;
@@ -122,8 +123,9 @@ namespace TorraNix
 			{
 				ManagedInstallerClass.InstallHelper( new string[] { "/u", _exePath } );
 			}
-			catch
+			catch(Exception e)
 			{
+				Trace.WriteLine("TorraNix: uninstall failure: "+e.ToString());
 				return false;
 			}
 			return true;

@@ -61,8 +61,7 @@ namespace ConfApp
             return settings;
         }
         private static void FillPluginPresence(ConfAppSettings settings) {
-            // Opening throws if plugin.cfg is missing, so reading settings requires that file. The
-            // reader is never closed.
+            // Opening throws if plugin.cfg is missing, so reading settings requires that file.
             StreamReader reader = new StreamReader("plugin.cfg");
             while (true) {
                 string line = reader.ReadLine();
@@ -77,6 +76,7 @@ namespace ConfApp
                     plugin.Present = true;
                 }
             }
+            reader.Close();
         }
 
         public void WriteSettings()

@@ -259,8 +259,10 @@ namespace ConfApp
         private void ShowSettingsForNode(TreeNode node)
         {
             // Only one settings panel is shown at a time; removing null on first selection is
-            // allowed by Controls.Remove.
+            // allowed by Controls.Remove. The removed panel is disposed.
             this.Controls.Remove(nodectl);
+            if (nodectl != null)
+                nodectl.Dispose();
             this.Controls.Add(this.nodectl = 
                 (typeof(string) != node.Tag.GetType())
                 ? CreatePluginSettingsControl(node)

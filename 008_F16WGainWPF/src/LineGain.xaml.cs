@@ -74,12 +74,13 @@ namespace F16WGainWPF {
 			// Snap-to-tick keeps the value whole, so the cast drops nothing.
 			get { return (int)sliGain.Value; }
 			set {
-				// When the value really changes, the slider's ValueChanged also fires, so
-				// GainChanged can be raised twice.
+				// When the value really changes, the slider's ValueChanged raises GainChanged,
+				// so it is raised here only when the slider kept its value.
+				double old = this.sliGain.Value;
 				this.sliGain.Value = value;
 				// label is not automatically adjusted if we assigned new value to slider
 				AdjustGainValueLabel(value);
-				if (GainChanged != null) {
+				if (this.sliGain.Value == old && GainChanged != null) {
 					GainChanged(this, value);
 				}
 			}
@@ -87,10 +88,11 @@ namespace F16WGainWPF {
 		public bool ALC {
 			get { return chkALC.IsChecked == true; }
 			set {
-				// A real change also raises Checked or Unchecked, which disables the slider and
-				// raises ALCChanged again.
+				// A real change raises Checked or Unchecked, which disables the slider and raises
+				// ALCChanged, so it is raised here only when the box kept its state.
+				bool old = ALC;
 				this.chkALC.IsChecked = value;
-				if (ALCChanged != null) {
+				if (ALC == old && ALCChanged != null) {
 					ALCChanged(this, value);
 				}
 			}

@@ -34,36 +34,41 @@ namespace PurgePluginConnection
         /// </summary>
         public void pubPurgeEvent(PurgeEventArgs locEvent)
         {
-            if (dlgPurge != null)
-                scheduler.schedule(dlgPurge.GetInvocationList(),
+            dlgPurgeEvent locHandler = dlgPurge;
+            if (locHandler != null)
+                scheduler.schedule(locHandler.GetInvocationList(),
                     delegate(Delegate call) { ((dlgPurgeEvent)call)(locEvent); },
                     delegate(Delegate call) { dlgPurge -= (dlgPurgeEvent)call; });
         }
         public void pubPurgeLineEvent(PurgeLineEventArgs locEvent)
         {
-            if (dlgPurgeLine != null)
-                scheduler.schedule(dlgPurgeLine.GetInvocationList(),
+            dlgPurgeLineEvent locHandler = dlgPurgeLine;
+            if (locHandler != null)
+                scheduler.schedule(locHandler.GetInvocationList(),
                     delegate(Delegate call) { ((dlgPurgeLineEvent)call)(locEvent); },
                     delegate(Delegate call) { dlgPurgeLine -= (dlgPurgeLineEvent)call; });
         }
         public void pubPurgeDriveEvent(PurgeDriveEventArgs locEvent)
         {
-            if (dlgPurgeDrive != null)
-                scheduler.schedule(dlgPurgeDrive.GetInvocationList(),
+            dlgPurgeDriveEvent locHandler = dlgPurgeDrive;
+            if (locHandler != null)
+                scheduler.schedule(locHandler.GetInvocationList(),
                     delegate(Delegate call) { ((dlgPurgeDriveEvent)call)(locEvent); },
                     delegate(Delegate call) { dlgPurgeDrive -= (dlgPurgeDriveEvent)call; });
         }
         public void pubPurgeDrivesNumberEvent(PurgeDrivesNumberEventArgs locEvent)
         {
-            if (dlgPurgeDrivesNumber != null)
-                scheduler.schedule(dlgPurgeDrivesNumber.GetInvocationList(),
+            dlgPurgeDrivesNumberEvent locHandler = dlgPurgeDrivesNumber;
+            if (locHandler != null)
+                scheduler.schedule(locHandler.GetInvocationList(),
                     delegate(Delegate call) { ((dlgPurgeDrivesNumberEvent)call)(locEvent); },
                     delegate(Delegate call) { dlgPurgeDrivesNumber -= (dlgPurgeDrivesNumberEvent)call; });
         }
         public void pubPurgeLinesNumberEvent(PurgeLinesNumberEventArgs locEvent)
         {
-            if (dlgPurgeLinesNumber != null)
-                scheduler.schedule(dlgPurgeLinesNumber.GetInvocationList(),
+            dlgPurgeLinesNumberEvent locHandler = dlgPurgeLinesNumber;
+            if (locHandler != null)
+                scheduler.schedule(locHandler.GetInvocationList(),
                     delegate(Delegate call) { ((dlgPurgeLinesNumberEvent)call)(locEvent); },
                     delegate(Delegate call) { dlgPurgeLinesNumber -= (dlgPurgeLinesNumberEvent)call; });
         }
