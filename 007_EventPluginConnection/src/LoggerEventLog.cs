@@ -19,8 +19,9 @@ namespace EventPluginConnection {
         /// subscriber from the event, so one remote viewer is dropped without blocking the rest.
         /// </summary>
         private void pubMessageEvent(EventLogEntryInfo parEvent) {
-            if (pubMessageEventDelegate != null)
-                scheduler.schedule(pubMessageEventDelegate.GetInvocationList(),
+            MessageEventDelegate locHandler = pubMessageEventDelegate;
+            if (locHandler != null)
+                scheduler.schedule(locHandler.GetInvocationList(),
                                call => ((MessageEventDelegate)call)(parEvent),
                                        (call) => pubMessageEventDelegate -= ((MessageEventDelegate)call)
                                );
