@@ -118,7 +118,7 @@ namespace ConfigPlugin
 
 		/// <summary>
 		/// The three steps each have their own try block. If settings fail to load, the control is
-		/// still built. If the components fail to build, the menu wiring is still attempted.
+		/// still built, on default settings. If the components fail to build, the menu wiring is still attempted.
 		/// </summary>
 		public CConfigControl()
 		{
@@ -143,6 +143,7 @@ namespace ConfigPlugin
           {
              System.Diagnostics.Trace.WriteLine("exception in the CConfigControl, while reading config file\n");
              System.Diagnostics.Trace.WriteLine(e.ToString());
+             prvConfigControlSettings = new ConfigControlSettings();
           }
 
           try
@@ -652,14 +653,16 @@ namespace ConfigPlugin
       }
 
       /// <summary>
-      /// The save flag is cleared without looking at what the host returned from
-      /// SetParameterValues.
+      /// The save flag is cleared and Save turned off only when the host took the values;
+      /// otherwise the edits stay unsaved, and the next Save sends them again.
       /// </summary>
       private void prvSaveButton_Click(object sender, System.EventArgs e)
       {
-          prvSaveCurrentChanges();
-          prvSaveButton.Enabled = false;
-          prvSomeParameterWasChanged = false;
+          if (prvSaveCurrentChanges())
+          {
+              prvSaveButton.Enabled = false;
+              prvSomeParameterWasChanged = false;
+          }
       }
 
       private void prvReloadButton_Click(object sender, System.EventArgs e)
@@ -887,9 +890,12 @@ namespace ConfigPlugin
                       prvFullSectionInfo[i].pubSummaryDataGrid = summaryDataGrid;
                       prvFullSectionInfo[i].pubSummaryDataGridTableStyle = summaryDataTableStyle;
                   }
+                  else if (fullSectionInfo.pubIndexableSectionCount == 0)
+                      summaryDataTable = null;
                   // This runs for every section. A later instance of an indexable group keeps the
                   // table built for the first instance, because summaryDataTable is declared
-                  // outside the loop. That is how its rows land in the shared grid.
+                  // outside the loop. That is how its rows land in the shared grid. A disabled
+                  // group has no table.
                   prvFullSectionInfo[i].pubSummaryDataTable = summaryDataTable;
               } //len for i
 
@@ -1048,19 +1054,19 @@ namespace ConfigPlugin
       }
 
       /// <summary>
-      /// If there are no dependencies, prvDependencyInfo keeps its previous value, which may be
-      /// null. prvCheckDependency reads its Length.
+      /// If there are no dependencies, prvDependencyInfo becomes an empty array, since
+      /// prvCheckDependency reads its Length.
       /// </summary>
       private void prvGetDependencyInfo()
       {
           prvDependencyNumber = prvILoggerConfig.GetDependencyNumber();
+          prvDependencyInfo = new Dependency_Info[prvDependencyNumber];
           if (prvDependencyNumber == 0)
           {
               System.Diagnostics.Trace.WriteLine("prvGetDependencyInfo prvDependencyNumber == 0");
               return;
           }
 
-          prvDependencyInfo = new Dependency_Info[prvDependencyNumber];
           for (int i = 0; i < prvDependencyNumber; ++i)
               prvDependencyInfo[i] = prvILoggerConfig.GetDependency_Info(i);
 
@@ -1069,7 +1075,8 @@ namespace ConfigPlugin
 
       /// <summary>
       /// Writes one parameter's value into its summary cell. The row is the instance's indexable
-      /// count, so count 0 updates row 0. If the parameter has no visible column, nothing is done.
+      /// count, so count 0 updates row 0. If the section is not in the summary or the parameter has
+      /// no visible column, nothing is done.
       /// </summary>
       private void prvUpdateParameterInTheSummaryTable(int parSectionCount, int parParameterCount)
       {
@@ -1077,6 +1084,8 @@ namespace ConfigPlugin
           FullParameter_Info fullParameterInfo = fullSectionInfo.pubParameter_Info[parParameterCount];
           String parameterAlias = fullParameterInfo.pubParameterAlias;
           DataTable dataTable = fullSectionInfo.pubSummaryDataTable;
+          if (dataTable == null)
+              return;
 
           int columnCount = dataTable.Columns.Count;
           int i = 0;
@@ -1096,8 +1105,8 @@ namespace ConfigPlugin
       /// <summary>
       /// Sends every parameter whose value differs from its last saved value, using host section
       /// and parameter indexes. "public_virtual" and "public_read_only" parameters are never sent.
-      /// The old value is updated and the flag is cleared before the host call, so a failed save is
-      /// not retried on its own.
+      /// The old values are updated and the flag is cleared only after the host took the values, so
+      /// a rejected save leaves them to be sent again.
       /// </summary>
       private bool prvSaveCurrentChanges()
       {
@@ -1105,6 +1114,7 @@ namespace ConfigPlugin
           {
               System.Collections.ArrayList newValues =
                                            new System.Collections.ArrayList();
+              System.Collections.ArrayList sentParameters = new System.Collections.ArrayList();
               foreach (FullSectionInfo fullSectionInfo in prvFullSectionInfo)
               {
                   foreach (FullParameter_Info fullParameterInfo in fullSectionInfo.pubParameter_Info)
@@ -1113,7 +1123,7 @@ namespace ConfigPlugin
                           && fullParameterInfo.pubParameterAccessibility != "public_virtual"
                           && fullParameterInfo.pubParameterAccessibility != "public_read_only")
                       {
-                          fullParameterInfo.pubParameterOldValue = fullParameterInfo.pubParameterValue;
+                          sentParameters.Add(fullParameterInfo);
                           ConfigPluginTypes.Parameter_Value parameter_Value = new Parameter_Value();
                           parameter_Value.pubSectionCount = fullSectionInfo.pubCount;
                           parameter_Value.pubParameterCount = fullParameterInfo.pubCount;
@@ -1124,8 +1134,12 @@ namespace ConfigPlugin
                   }
               }
 
+              if (!prvILoggerConfig.SetParameterValues(newValues))
+                  return false;
+              foreach (FullParameter_Info fullParameterInfo in sentParameters)
+                  fullParameterInfo.pubParameterOldValue = fullParameterInfo.pubParameterValue;
               prvSomeParameterWasChanged = false;
-              return prvILoggerConfig.SetParameterValues(newValues);
+              return true;
           } // if (prvSomeParameterWasChanged)
           else
               return true;

@@ -371,11 +371,10 @@ namespace ConfigPlugin
 		private void prvGetDependencyInfo()
 		{
 			prvDependencyNumber = prvILoggerConfig.GetDependencyNumber();
-			// With zero dependencies prvDependencyInfo keeps its earlier value, which may be null.
+			// With zero dependencies prvDependencyInfo is an empty array, as the control reads its Length.
+			prvDependencyInfo = new ConfigPluginTypes.Dependency_Info[prvDependencyNumber];
 			if (prvDependencyNumber == 0)
 				return;
-
-			prvDependencyInfo = new ConfigPluginTypes.Dependency_Info[prvDependencyNumber];
 
 			for (int counter = 0; counter < prvDependencyNumber; counter++)
 				prvDependencyInfo[counter] = prvILoggerConfig.GetDependency_Info(counter);

@@ -38,7 +38,7 @@ namespace ConfigPlugin
 				// so the default is fed to the picker instead, since DateTime.Parse would fail on
 				// it.
 				if(lcDisable) lcString=((HMTimeParameterDescriptor)context.PropertyDescriptor).pubDefaultValue; else lcString=value.ToString();
-				ExtendedDateTime lcSingleValueEditor = new ExtendedDateTime(lcString, lcFormat, true, lcDisable);
+				ExtendedDateTime lcSingleValueEditor = new ExtendedDateTime(lcString, lcFormat, lcEnableDisable, lcDisable);
 				try
 				{
 					evs.DropDownControl(lcSingleValueEditor);

@@ -29,9 +29,9 @@ namespace ConfigPlugin
 			
 			InitializeComponent();
 			
-			// Parses decimal text; a value outside Minimum and Maximum makes the NumericUpDown
-			// throw.
-			prvNumericUpDown.Value=(decimal)int.Parse(parCurrentValue);
+			// Parses hex or decimal text, as InitializeComponent does; a value outside Minimum and
+			// Maximum makes the NumericUpDown throw.
+			prvNumericUpDown.Value=(decimal)int.Parse(parCurrentValue, prvIsHexadecimal ? NumberStyles.HexNumber : NumberStyles.Integer);
 				if(prvEnableDisable)
 			{
 				prvDisable=parDisable;
@@ -53,8 +53,8 @@ namespace ConfigPlugin
 		{
 			// Disabled state is returned as the word "off" instead of a number.
 			if(prvDisable) return "off";
-			// Decimal.ToString gives base-ten text even when the control shows hexadecimal.
-			prvCurrentValue=this.prvNumericUpDown.Value.ToString();
+			// A hexadecimal value is returned as hex text, the way it is read.
+			prvCurrentValue=prvIsHexadecimal ? ((int)this.prvNumericUpDown.Value).ToString("X") : this.prvNumericUpDown.Value.ToString();
 			return prvCurrentValue;
 		}
 

@@ -370,8 +370,10 @@ namespace ConfigPlugin
 				// The step is 10^-precision. Example: precision 3 gives 0.001, shown with 3
 				// decimal places.
 				parNumericControl.Increment = Convert.ToDecimal(parIncrement);
-				parNumericControl.Maximum = Convert.ToDecimal(parMaxValue);
-				parNumericControl.Minimum = Convert.ToDecimal(parMinValue);
+				// A bound that fell back to the float range takes the widest decimal one, which is
+				// narrower.
+				parNumericControl.Maximum = parMaxValue == float.MaxValue ? decimal.MaxValue : Convert.ToDecimal(parMaxValue);
+				parNumericControl.Minimum = parMinValue == float.MinValue ? decimal.MinValue : Convert.ToDecimal(parMinValue);
 				parNumericControl.DecimalPlaces = parPrecision;
 				// The value arrives as the string formatted by GetValue. It is parsed with the
 				// same number format so the decimal separator matches. A value outside
@@ -1177,14 +1179,14 @@ namespace ConfigPlugin
 			string parValueString;
 			// While the parameter is off, the editor starts from the default. If the default lies
 			// outside min..max, it starts from the minimum, so the control never opens out of
-			// range.
+			// range. Either is given as hex text for a hexadecimal parameter.
 			if (parOffChecked)
 			{
 				if (parDefaultValue < parMinValue
 					|| parDefaultValue > parMaxValue)
-					parValueString = parMinValue.ToString();
+					parValueString = parMinValue.ToString(parIsHex ? "X" : "D");
 				else
-					parValueString = parDefaultValue.ToString();
+					parValueString = parDefaultValue.ToString(parIsHex ? "X" : "D");
 			}
 			else
 				parValueString = value.ToString();
@@ -1367,6 +1369,12 @@ namespace ConfigPlugin
 			if (parNewValue != "disable" && parNewValue != "no" &&
 				parNewValue != "off")
 			{
+				// Text that is no number keeps the current value; a number is kept within its range.
+				int parIntValue;
+				if (!int.TryParse(parNewValue, pubIsHexadecimal ? System.Globalization.NumberStyles.HexNumber :
+					System.Globalization.NumberStyles.Integer, null, out parIntValue))
+					return;
+				parNewValue = Math.Max(Math.Min(parIntValue, pubMaximumValue), pubMinimumValue).ToString(pubIsHexadecimal ? "X" : "D");
 				// Compare new value and old value			
 				if (prvCurrentValue != parNewValue
 					|| pubDisable)

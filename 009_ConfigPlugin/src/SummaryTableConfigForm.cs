@@ -161,8 +161,10 @@ namespace ConfigPlugin
 		protected override void Dispose( bool disposing )
 		{
 			// The tree is read back here and also in the Closed handler, so the settings are
-			// written even when the form is disposed without a Closed event.
-			prvReadSummaryTree();
+			// written even when the form is disposed without a Closed event. The finalizer
+			// (disposing false) leaves the tree and the shared settings alone.
+			if( disposing )
+				prvReadSummaryTree();
 
 			if( disposing )
 			{

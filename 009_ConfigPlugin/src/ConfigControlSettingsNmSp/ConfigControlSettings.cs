@@ -117,29 +117,25 @@ namespace ConfigControlSettingsNmSp
 		}
 
         /// <summary>
-        /// Adds a copy of parParameter when no entry has its name. When the list is empty nothing
-        /// is added, so defaults are never merged into a section with no parameters.
+        /// Adds a copy of parParameter when no entry has its name, an empty list included.
         /// </summary>
         public void pubFindParameter(ParameterSettings parParameter)
         {
             ParameterSettings locParameter;
             int locIndex;
             int locIndexAbove = pubParameters.Count;
-            if (locIndexAbove != 0)
+            for (locIndex = 0; locIndex < locIndexAbove; locIndex++)
             {
-                for (locIndex = 0; locIndex < locIndexAbove; locIndex++)
+                locParameter = (ParameterSettings)pubParameters[locIndex];
+                if (locParameter.pubName == parParameter.pubName)
                 {
-                    locParameter = (ParameterSettings)pubParameters[locIndex];
-                    if (locParameter.pubName == parParameter.pubName)
-                    {
-                        break;
-                    }
+                    break;
                 }
-                if (locIndex == locIndexAbove)
-                {
-                    locParameter = new ParameterSettings(parParameter);
-                    pubParameters.Add(locParameter);
-                }
+            }
+            if (locIndex == locIndexAbove)
+            {
+                locParameter = new ParameterSettings(parParameter);
+                pubParameters.Add(locParameter);
             }
         }
 
@@ -227,30 +223,26 @@ namespace ConfigControlSettingsNmSp
         /// <param name="parSection"></param>
 		public void pubFindSection(SectionSettings parSection)
 		{
-			SectionSettings locSectionSettings;
+			SectionSettings locSectionSettings = null;
             int locIndex;
             int locIndexAbove = pubSections.Count;
-            if (locIndexAbove != 0)
+            for (locIndex = 0; locIndex < locIndexAbove; locIndex++)
             {
-                locSectionSettings = (SectionSettings)pubSections[0];
-                for (locIndex = 0; locIndex < locIndexAbove; locIndex++)
+                locSectionSettings = (SectionSettings)pubSections[locIndex];
+                if (locSectionSettings.pubName == parSection.pubName)
                 {
-                    locSectionSettings = (SectionSettings)pubSections[locIndex];
-                    if (locSectionSettings.pubName == parSection.pubName)
-                    {
-                        break;
-                    }
+                    break;
                 }
-                if (locIndex == locIndexAbove)
-                    locSectionSettings = new SectionSettings(parSection);
-                
-                // The parameters are merged before a new section is appended. A new section starts
-                // with an empty list, so its default parameters are never copied in.
-                locSectionSettings.pubCompareAndAddNonExistenSettings(parSection.pubParameters);
-
-                if (locIndex == locIndexAbove)
-                    pubSections.Add(locSectionSettings);
             }
+            if (locIndex == locIndexAbove)
+                locSectionSettings = new SectionSettings(parSection);
+
+            // The parameters are merged before a new section is appended. A new section starts
+            // with an empty list, so all its default parameters are copied in.
+            locSectionSettings.pubCompareAndAddNonExistenSettings(parSection.pubParameters);
+
+            if (locIndex == locIndexAbove)
+                pubSections.Add(locSectionSettings);
 		}
 
         /// <summary>
