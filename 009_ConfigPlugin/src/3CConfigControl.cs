@@ -390,6 +390,7 @@ namespace ConfigPlugin
                               "Configuration");
 
           prvPropertyGridPropertyForm.ShowDialog();
+          prvPropertyGridPropertyForm.Dispose();
 
           prvSetCurrentSectionInThePropertyGrid();
       }
@@ -469,9 +470,10 @@ namespace ConfigPlugin
       #region Troubles with summary table
 
       /// <summary>
-      /// Clears the data set and takes the summary grids off the panel before they are built again.
-      /// Only sections whose indexable count is 0 own a grid, so only those are removed. Later
-      /// instances of an indexable section show up as rows in the first instance's grid.
+      /// Clears the data set and takes the summary grids off the panel, disposing them, before they
+      /// are built again. Only sections whose indexable count is 0 own a grid, so only those are
+      /// removed. Later instances of an indexable section show up as rows in the first instance's
+      /// grid.
       /// </summary>
       private void prvResetSummaryTable()
       {
@@ -492,8 +494,11 @@ namespace ConfigPlugin
                   {
                       FullSectionInfo fullSectionInfo = this.prvFullSectionInfo[i];
 
-                      if (fullSectionInfo.pubIndexableSectionCount == 0)
+                      if (fullSectionInfo.pubIndexableSectionCount == 0 && fullSectionInfo.pubSummaryDataGrid != null)
+                      {
                           prvSummaryTablePanel.Controls.Remove(fullSectionInfo.pubSummaryDataGrid);
+                          fullSectionInfo.pubSummaryDataGrid.Dispose();
+                      }
                   }
               }
       }
@@ -600,6 +605,7 @@ namespace ConfigPlugin
                                                        true,
                                                        "Summary Table");
           prvSummaryTableConfigForm.ShowDialog();
+          prvSummaryTableConfigForm.Dispose();
           prvResetSummaryTable();
           prvCreateSummaryDataTables();
           prvFillSummaryDataTables();
@@ -887,6 +893,7 @@ namespace ConfigPlugin
                       summaryDataGrid.BeginInit();
 
                       prvSummaryTablePanel.Controls.Add(summaryDataGrid);
+                      summaryDataGrid.EndInit();
                       prvFullSectionInfo[i].pubSummaryDataGrid = summaryDataGrid;
                       prvFullSectionInfo[i].pubSummaryDataGridTableStyle = summaryDataTableStyle;
                   }
@@ -1274,9 +1281,8 @@ namespace ConfigPlugin
 
                   pubSetParameterValue(parameter_value, parEraseOldValue);
 
-                  // This compares the current section with the section whose change set off the
-                  // dependency, not with each value's own section.
-                  if (prvCurrentSummarySection == parSectionCount)
+                  // The grid is refreshed only when it shows the section of this value.
+                  if (prvCurrentSummarySection == parameter_value.pubSectionCount)
                   {
                       // 4. Обновить PropertyBrowser - нехитрый процесс, сбросить selected Object
                       // Если заменить набор обьектов в PropertiesDescriptor
@@ -1299,7 +1305,7 @@ namespace ConfigPlugin
                               break; // кончены
                           }
                       }
-                  }// if (prvCurrentSummarySection == parSectionCount)
+                  }// if (prvCurrentSummarySection == parameter_value.pubSectionCount)
               }//parameter_value != null
           }
       }
@@ -1322,7 +1328,7 @@ namespace ConfigPlugin
               {
 
                   if (pubSetParameterDefault(parameter_value) &&
-                     prvCurrentSummarySection == parSectionCount
+                     prvCurrentSummarySection == parameter_value.pubSectionCount
                      )
                   {
                       // 4. Обновить PropertyBrowser - нехитрый процесс, сбросить selected Object
@@ -1934,9 +1940,9 @@ namespace ConfigPlugin
           else
               prvCopyToSectionsMenuItem.Visible = false;
 
-          // FindString matches a prefix and returns the first match. If nothing matches, -1 clears
-          // the selection, and the handler then returns early.
-          int comboBoxIndex = prvSectionComboBox.FindString(sectionName);
+          // FindStringExact matches the whole name. If nothing matches, -1 clears the selection,
+          // and the handler then returns early.
+          int comboBoxIndex = prvSectionComboBox.FindStringExact(sectionName);
           prvSectionComboBox.SelectedIndex = comboBoxIndex;
 
           for (int j = 0; j < numberOfParameters; ++j)
@@ -2491,6 +2497,7 @@ namespace ConfigPlugin
                     pubSetParameterValue(realIndex, parameterNumber - 1, parameterValue, false);
                 }
             }
+            copyToSectionsForm.Dispose();
         }
     }
 

@@ -184,6 +184,8 @@ namespace ConfigPlugin
 				catch
 				{
                     Trace.WriteLine("exception in the CPlugin::GetControl, place: prvConfigControl.pubSetLoggerConfigInterface(prvILoggerConfig);");
+					prvConfigControl.Dispose();
+					prvConfigControl = null;
 					return null;
 				}
 				try
@@ -194,6 +196,8 @@ namespace ConfigPlugin
 				{
                     Trace.WriteLine("exception in the CPlugin::GetControl, place: prvConfigControl.pubInitializeControl();");
                     Trace.WriteLine(e.ToString());
+					prvConfigControl.Dispose();
+					prvConfigControl = null;
 					return null;
 				}
 			}

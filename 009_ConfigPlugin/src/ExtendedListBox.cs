@@ -109,6 +109,7 @@ namespace ConfigPlugin
 				prvDIDList.Items.Add(lcAddDid.pubDID);
 				prvRecalcString();
 			}
+			lcAddDid.Dispose();
 		}
 
 		private void prvRemoveButton_Click(object sender, EventArgs e)

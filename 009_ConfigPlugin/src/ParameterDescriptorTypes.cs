@@ -147,9 +147,9 @@ namespace ConfigPlugin
 
 			//Set track bar position
 			float parTrackBarValue = prvTrackBar.Maximum * ((prvCurrentValue - prvMinimumValue)/(prvMaximumValue - prvMinimumValue));
-			// The cast truncates instead of rounding, so the slider can sit one step below the
-			// stored value. The stored value is not changed until the slider moves.
-			prvTrackBar.Value = (int)parTrackBarValue;
+			// Rounded to the nearest step, since ValueChanged recomputes the stored value from the
+			// position; a truncated position would lower it by a step.
+			prvTrackBar.Value = (int)Math.Round(parTrackBarValue);
 
 			//Set labels values
 			prvMinLabel.Text = prvMinimumValue.ToString(prvFormat, CConfigControl.pubNumberFormatInfo);
