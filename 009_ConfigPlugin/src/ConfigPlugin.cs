@@ -184,6 +184,8 @@ namespace ConfigPlugin
 				catch
 				{
                     Trace.WriteLine("exception in the CPlugin::GetControl, place: prvConfigControl.pubSetLoggerConfigInterface(prvILoggerConfig);");
+					prvConfigControl.Dispose();
+					prvConfigControl = null;
 					return null;
 				}
 				try
@@ -194,6 +196,8 @@ namespace ConfigPlugin
 				{
                     Trace.WriteLine("exception in the CPlugin::GetControl, place: prvConfigControl.pubInitializeControl();");
                     Trace.WriteLine(e.ToString());
+					prvConfigControl.Dispose();
+					prvConfigControl = null;
 					return null;
 				}
 			}
@@ -371,11 +375,10 @@ namespace ConfigPlugin
 		private void prvGetDependencyInfo()
 		{
 			prvDependencyNumber = prvILoggerConfig.GetDependencyNumber();
-			// With zero dependencies prvDependencyInfo keeps its earlier value, which may be null.
+			// With zero dependencies prvDependencyInfo is an empty array, as the control reads its Length.
+			prvDependencyInfo = new ConfigPluginTypes.Dependency_Info[prvDependencyNumber];
 			if (prvDependencyNumber == 0)
 				return;
-
-			prvDependencyInfo = new ConfigPluginTypes.Dependency_Info[prvDependencyNumber];
 
 			for (int counter = 0; counter < prvDependencyNumber; counter++)
 				prvDependencyInfo[counter] = prvILoggerConfig.GetDependency_Info(counter);
