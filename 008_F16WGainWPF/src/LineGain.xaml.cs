@@ -100,8 +100,10 @@ namespace F16WGainWPF {
 		public bool Boost {
 			get { return chkBoost.IsChecked == true; }
 			set {
+				// As with ALC, a real change raises BoostChanged through Checked or Unchecked.
+				bool old = Boost;
 				this.chkBoost.IsChecked = value;
-				if (BoostChanged != null) {
+				if (Boost == old && BoostChanged != null) {
 					BoostChanged(this, value);
 				}
 			}
