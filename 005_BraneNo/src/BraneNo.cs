@@ -42,7 +42,7 @@ namespace BraneNo
         public BraneNo()
         {
             this.AutoLog = false;
-            this.CanPauseAndContinue = true;
+            this.CanPauseAndContinue = false;
             this.ServiceName = "BraneNo";
 
             // Must run before the handler is fetched, so the handler starts with the working

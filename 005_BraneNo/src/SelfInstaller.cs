@@ -13,8 +13,7 @@ namespace BraneNo
         private static readonly string _exePath = Assembly.GetExecutingAssembly().Location;
 
         /// <summary>
-        /// Any exception is swallowed and reported only as false; the caller in Main ignores the
-        /// result.
+        /// Any exception is traced and reported as false; the caller in Main ignores the result.
         /// </summary>
         public static bool InstallMe()
         {
@@ -22,8 +21,9 @@ namespace BraneNo
             {
                 ManagedInstallerClass.InstallHelper(new[] { _exePath });
             }
-            catch
+            catch (System.Exception e)
             {
+                System.Diagnostics.Trace.WriteLine("BraneNo: install failure: " + e.ToString());
                 return false;
             }
             return true;
@@ -35,8 +35,9 @@ namespace BraneNo
             {
                 ManagedInstallerClass.InstallHelper(new[] { "/u", _exePath });
             }
-            catch
+            catch (System.Exception e)
             {
+                System.Diagnostics.Trace.WriteLine("BraneNo: uninstall failure: " + e.ToString());
                 return false;
             }
             return true;
