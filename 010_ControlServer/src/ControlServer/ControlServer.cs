@@ -124,13 +124,18 @@ namespace ControlServer
         }
 
         /// <summary>
-        /// Maps the formula name to its method with a case-sensitive match. An unknown name is
-        /// logged and yields null, and null from any formula means no value was derived.
+        /// Maps the formula name to its method with a case-sensitive match. A missing operand or an
+        /// unknown name yields null (the latter is logged), and null from any formula means no
+        /// value was derived.
         /// </summary>
         private string prvDependencyFormula(int parSectionCount, Dependency_Info parDependency_Info)
         {
             string formula = parDependency_Info.pubDependencyFormula;
             string result;
+            // An operand that the configuration lacks gives no value.
+            foreach (Parameter_FullName operand in parDependency_Info.pubParameterList)
+                if (this.prvGetParameter_Info(parSectionCount, operand) == null)
+                    return null;
             if (string.Compare(formula, "multiply_p1_by_p2", false) == 0)
             {
                 result = this.prvMultiplyP1ByP2(parSectionCount, parDependency_Info.pubParameterList);
@@ -185,11 +190,11 @@ namespace ControlServer
 
         private string prvMultiplyP1ByP2(int parSectionCount, ArrayList parParameterList)
         {
-            // Expects at least two entries that both resolve to parameters of type int; a missing
-            // parameter or other types are logged and give null.
+            // Expects at least two entries that both resolve to parameters of type int; other
+            // types are logged and give null.
             Parameter_Info first = this.prvGetParameter_Info(parSectionCount, (Parameter_FullName)parParameterList[0]);
             Parameter_Info second = this.prvGetParameter_Info(parSectionCount, (Parameter_FullName)parParameterList[1]);
-            if (first != null && second != null && string.Compare(first.pubParameterType, "int", false) == 0
+            if (string.Compare(first.pubParameterType, "int", false) == 0
                 && string.Compare(second.pubParameterType, "int", false) == 0)
             {
                 // int.Parse throws on non-numeric text. Example: values 6 and 7 give "42".
@@ -204,14 +209,14 @@ namespace ControlServer
         {
             // Passes the first parameter's updated value through unchanged.
             Parameter_Info parameter_Info = this.prvGetParameter_Info(parSectionCount, (Parameter_FullName)parParameterList[0]);
-            return parameter_Info == null ? null : parameter_Info.pubGetUpdatedParameterValue();
+            return parameter_Info.pubGetUpdatedParameterValue();
         }
 
         private string prvDivideP1ByP2(int parSectionCount, ArrayList parParameterList)
         {
             Parameter_Info first = this.prvGetParameter_Info(parSectionCount, (Parameter_FullName)parParameterList[0]);
             Parameter_Info second = this.prvGetParameter_Info(parSectionCount, (Parameter_FullName)parParameterList[1]);
-            if (first != null && second != null && string.Compare(first.pubParameterType, "int", false) == 0
+            if (string.Compare(first.pubParameterType, "int", false) == 0
                 && string.Compare(second.pubParameterType, "int", false) == 0)
             {
                 int dividend = int.Parse(first.pubGetUpdatedParameterValue());
@@ -237,8 +242,6 @@ namespace ControlServer
             string prefix = parConstantStringList[0] as string;
             string separator = parConstantStringList[1] as string;
             string suffix = parConstantStringList[2] as string;
-            if (first == null || second == null)
-                return null;
             // Example: constants "(", ",", ")" with values 1 and 2 give "(1,2)". A null constant
             // adds nothing.
             return prefix + first.pubGetUpdatedParameterValue() + separator + second.pubGetUpdatedParameterValue() + suffix;
@@ -249,8 +252,6 @@ namespace ControlServer
             Parameter_Info parameter_Info = this.prvGetParameter_Info(parSectionCount, (Parameter_FullName)parParameterList[0]);
             string str1 = parConstantStringList[0] as string;
             string str2 = parConstantStringList[1] as string;
-            if (parameter_Info == null)
-                return null;
             string value = parameter_Info.pubGetUpdatedParameterValue();
             // Case-insensitive match; without a match the result is null, not the unchanged value.
             if (string.Compare(value, str1, true) == 0)
