@@ -78,8 +78,8 @@ namespace TorraNix
 			}
 			else
 			{
-				TorraNix servicejoe = new TorraNix();
-				Run(servicejoe);
+				TorraNix service = new TorraNix();
+				Run(service);
 			}
 		}
 
