@@ -30,9 +30,9 @@ namespace PurgePluginConnection
         /// The cast throws if the plugin is not an IPurgePluginControl; the event sink is fetched
         /// once here and used until detach.
         /// </summary>
-        public void pubAttachToPlugin( Common.IPlugin parILoggerControl )
+        public void pubAttachToPlugin( Common.IPlugin parIPurgePluginControl )
         {
-            prvIPurgePluginControl = (PurgePluginTypes.IPurgePluginControl)parILoggerControl;
+            prvIPurgePluginControl = (PurgePluginTypes.IPurgePluginControl)parIPurgePluginControl;
             prvIPurgeEvent         = prvIPurgePluginControl.pubGetIPurgeEventInterface();
         }
 
