@@ -54,7 +54,7 @@ namespace PurgePluginConnection
                                                                              parURI + "/TorraNix/PurgeReflection" );
             if (prvIPurgeEvent != null)
             {
-                prvIPurgePluginControl.pubSetPurgeControlInterface( prvPurgeReflection as PurgePluginTypes.IPurgeControl );
+                prvIPurgePluginControl.pubSetPurgeControlInterface( prvPurgeReflection );
             }
 
             if (prvIPurgeEvent != null)
