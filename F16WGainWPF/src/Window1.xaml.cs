@@ -175,7 +175,7 @@ namespace F16WGainWPF {
 		/// </summary>
 		private void worker_OnDoWork(object sender, DoWorkEventArgs e) {
 			// ALC
-			int[] ALC_Wololfson_commands = new int[] { 
+			int[] alcWolfsonCommands = new int[] { 
 				591, 1045, 1673, 2072, 2581, 3072, 3594,
 				4096, 5128, 5887, 7656, 7935, 16696, 16911,
 				20480, 22532, 23184, 24064, 25091, 27712, 28737
@@ -200,7 +200,7 @@ namespace F16WGainWPF {
 			// volume writes when codec registers are requested. For example, 2 lines with the
 			// codec gives 2 * (21 + 3 + 1) = 50. With no changed lines the total is 0, but then
 			// commandProcessed is never called.
-			int totalCommands = lines.Count * ((arg.needToSetWolfson ? ALC_Wololfson_commands.Length + 3 : 0) + 1);
+			int totalCommands = lines.Count * ((arg.needToSetWolfson ? alcWolfsonCommands.Length + 3 : 0) + 1);
 			CommandCounter commandProcessed = delegate() {
 				// With 50 commands, the first reports 1 * 100 / 50 = 2%.
 				worker.ReportProgress(++commands * 100 / totalCommands);
@@ -220,8 +220,8 @@ namespace F16WGainWPF {
 				// Write proper Wolfson volume
 				if (arg.needToSetWolfson) {
 					// set ALC
-					for (int j = 0; j < ALC_Wololfson_commands.Length; j++) {
-						setWolfsonRegister(i, ALC_Wololfson_commands[j]);
+					for (int j = 0; j < alcWolfsonCommands.Length; j++) {
+						setWolfsonRegister(i, alcWolfsonCommands[j]);
 					}
 					setWolfsonRegister(i, (settings.gains[i].alc ? 0x4138 : 0x4038));
 					// set boost
