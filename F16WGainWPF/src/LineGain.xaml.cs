@@ -126,13 +126,13 @@ namespace F16WGainWPF {
 			}
 		}
 
-		private void Button_Click(object sender, RoutedEventArgs e) {
+		private void Apply_Click(object sender, RoutedEventArgs e) {
 			if (ApplySettings != null) {
 				ApplySettings(this);
 			}
 		}
 
-		private void Button_Click_1(object sender, RoutedEventArgs e) {
+		private void Revert_Click(object sender, RoutedEventArgs e) {
 			if (RevertSettings != null) {
 				RevertSettings(this);
 			}
