@@ -12,7 +12,7 @@ namespace EventPluginConnection {
         // event 
         public event MessageEventDelegate pubMessageEventDelegate;
 
-        public bool pubConnectionStauts = true;
+        public bool pubConnectionStatus = true;
 
         public int pubPrevIndex = 0;
 
@@ -32,7 +32,7 @@ namespace EventPluginConnection {
             // The delegate is copied so that a subscriber leaving between the null check and the
             // call cannot cause a null invocation.
             MessageEventDelegate locHandler = pubMessageEventDelegate;
-            if (locHandler != null && pubConnectionStauts) {
+            if (locHandler != null && pubConnectionStatus) {
                 try {
                     EventLogEntryInfo locEventLogEntryInfo = new EventLogEntryInfo(e.Entry);
                     pubPrevIndex = locEventLogEntryInfo.pubIndex;
@@ -41,7 +41,7 @@ namespace EventPluginConnection {
                 catch {
                     // Any failure turns forwarding off until pubStartMonitoring sets the flag back
                     // to true.
-                    pubConnectionStauts = false;
+                    pubConnectionStatus = false;
                 }
             }
         }

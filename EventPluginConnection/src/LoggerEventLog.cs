@@ -28,7 +28,7 @@ namespace EventPluginConnection {
         }
 
         public bool pubGetEventConnectionStatus() {
-            return EventServerHandler.pubEventServerHandler.pubConnectionStauts;
+            return EventServerHandler.pubEventServerHandler.pubConnectionStatus;
         }
 
         // start Event processing
@@ -37,7 +37,7 @@ namespace EventPluginConnection {
             // The scheduler is started before the handler is attached so that entries arriving
             // right away have somewhere to be queued.
             EventServerHandler.pubEventServerHandler.pubMessageEventDelegate += pubMessageEvent;
-            EventServerHandler.pubEventServerHandler.pubConnectionStauts = true;
+            EventServerHandler.pubEventServerHandler.pubConnectionStatus = true;
         }
 
         public void pubStopMonitoring() {
