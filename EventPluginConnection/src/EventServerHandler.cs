@@ -23,7 +23,7 @@ namespace EventPluginConnection {
 
             // Constructing the log sets EventServer.WELLAVEXLog.pubWELLAVEXLog, which the next
             // line depends on.
-            EventServer.WELLAVEXLog Log = new EventServer.WELLAVEXLog();
+            new EventServer.WELLAVEXLog();
             EventServer.WELLAVEXLog.pubWELLAVEXLog.pubEventLog.EntryWritten +=
                                         new EntryWrittenEventHandler(pubEntryWrittenEventHandler); 
         }
