@@ -18,7 +18,7 @@ namespace EventPluginConnection {
         /// Each subscriber is handed to the scheduler separately; the last lambda removes that
         /// subscriber from the event, so one remote viewer is dropped without blocking the rest.
         /// </summary>
-        private void pubMessageEvent(EventLogEntryInfo parEvent) {
+        private void prvMessageEvent(EventLogEntryInfo parEvent) {
             MessageEventDelegate locHandler = pubMessageEventDelegate;
             if (locHandler != null)
                 scheduler.schedule(locHandler.GetInvocationList(),
@@ -36,14 +36,14 @@ namespace EventPluginConnection {
             scheduler.start();
             // The scheduler is started before the handler is attached so that entries arriving
             // right away have somewhere to be queued.
-            EventServerHandler.pubEventServerHandler.pubMessageEventDelegate += pubMessageEvent;
+            EventServerHandler.pubEventServerHandler.pubMessageEventDelegate += prvMessageEvent;
             EventServerHandler.pubEventServerHandler.pubConnectionStatus = true;
         }
 
         public void pubStopMonitoring() {
             // Detaching comes before stopping so that no new entry reaches a scheduler that has
             // already stopped.
-            EventServerHandler.pubEventServerHandler.pubMessageEventDelegate -= pubMessageEvent;
+            EventServerHandler.pubEventServerHandler.pubMessageEventDelegate -= prvMessageEvent;
             scheduler.stop();
         }
 
