@@ -114,7 +114,7 @@ namespace EventPluginConnection {
         public ArrayList pubGetEventLogArray(int parMaxEventNumber) {
             ArrayList locArr = new ArrayList();
             EventLogEntryCollection locColl = EventServer.WELLAVEXLog.pubWELLAVEXLog.pubEventLog.Entries;
-            int d = locColl.Count;
+            int locCount = locColl.Count;
             int i = 0;
             // Starts from the current value, so pubPrevIndex is left unchanged when no entry is
             // read.
@@ -122,10 +122,10 @@ namespace EventPluginConnection {
 
             // Takes only the newest entries: with 1000 entries and a limit of 50, reading starts
             // at position 950.
-            if (d > parMaxEventNumber)
-                i = d - parMaxEventNumber;
+            if (locCount > parMaxEventNumber)
+                i = locCount - parMaxEventNumber;
 
-            while (i < d) {
+            while (i < locCount) {
                 EventLogEntryInfo locEvntItem;
                 try {
                     locEvntItem = new EventLogEntryInfo(locColl[i]);
@@ -145,12 +145,12 @@ namespace EventPluginConnection {
         public ArrayList pubGetEventLogFilteredByTimeArray(DateTime parBegin, DateTime parEnd) {
             ArrayList locArr = new ArrayList();
             EventLogEntryCollection locColl = EventServer.WELLAVEXLog.pubWELLAVEXLog.pubEventLog.Entries;
-            int d = locColl.Count;
+            int locCount = locColl.Count;
             int i = 0;
             
             // Only entries from parBegin to parEnd are returned; there is no catch, so a failed
             // read is thrown to the caller.
-            while (i < d) {
+            while (i < locCount) {
                 EventLogEntryInfo locEvntItem = new EventLogEntryInfo(locColl[i]);
                 if (locEvntItem.pubTime >= parBegin && locEvntItem.pubTime <= parEnd)
                     locArr.Add(locEvntItem);
