@@ -52,9 +52,9 @@ namespace EventPluginConnection {
             return EventServer.WELLAVEXLog.pubWELLAVEXLog.pubSourceNames.Count;
         }
 
-        public string pubGetSourceName(int parSourceCount) {
+        public string pubGetSourceName(int parSourceIndex) {
             // The index runs from 0 to pubGetSourcesNumber() - 1.
-            return (string)EventServer.WELLAVEXLog.pubWELLAVEXLog.pubSourceNames[parSourceCount];
+            return (string)EventServer.WELLAVEXLog.pubWELLAVEXLog.pubSourceNames[parSourceIndex];
         }             
 
         public int pubGetCurrentIndex() {

@@ -38,7 +38,7 @@ namespace EventPluginTypes
 		void		pubStartMonitoring();
 		void		pubStopMonitoring();
 		int			pubGetSourcesNumber();
-		string		pubGetSourceName(int parSourceCount);
+		string		pubGetSourceName(int parSourceIndex);
 		int			pubGetCurrentIndex();
 		ArrayList	pubGetEventLogArrayStartingFrom(int parIndex);
 		ArrayList	pubGetEventLogArray(int parMaxEventNumber);
