@@ -67,7 +67,6 @@ namespace EventPlugin
         private void prvAddEventToArrayList(EventPluginTypes.EventLogEntryInfo parEvent)
         {
 			prvNewEventArrayListMutex.WaitOne();
-			int tmpPreviousEventIndex;
 			// Entries are expected in consecutive order: the new entry's index minus one should
 			// equal the last index shown.
 			int tmpReceivedIndex = parEvent.pubIndex - 1;
@@ -76,14 +75,13 @@ namespace EventPlugin
 			// Until a first entry has been shown, every message is shown with no ordering check.
 			if(prvPreviousEventIndexExist)
 			{
-				tmpPreviousEventIndex = prvPreviousEventIndex;
 				// A gap (for example last 100, new entry 105 gives 104 > 100) means entries were
 				// missed, so the whole table is reloaded.
-				if(tmpPreviousEventIndex < tmpReceivedIndex)
+				if(prvPreviousEventIndex < tmpReceivedIndex)
 				{
 					tmpFlagReloadEvents = true;
 				}
-				else if(tmpPreviousEventIndex > tmpReceivedIndex)
+				else if(prvPreviousEventIndex > tmpReceivedIndex)
 				{
 					prvNewEventArrayListMutex.ReleaseMutex();
 					return;
