@@ -9,7 +9,7 @@ namespace EventPlugin
 	public class EventsFilterForm : System.Windows.Forms.Form
 	{
         private System.Windows.Forms.NumericUpDown prvMaxEventsNumberControl;
-        private System.Windows.Forms.CheckBox prvShowOnlyLogerEvents;
+        private System.Windows.Forms.CheckBox prvShowOnlyLoggerEvents;
         private System.Windows.Forms.Label prvMaximumEventNumberLabel;
         private System.Windows.Forms.Button prvCloseButton;
  
@@ -41,7 +41,7 @@ namespace EventPlugin
 		{
 			this.prvMaxEventsNumberControl = new System.Windows.Forms.NumericUpDown();
 			this.prvMaximumEventNumberLabel = new System.Windows.Forms.Label();
-			this.prvShowOnlyLogerEvents = new System.Windows.Forms.CheckBox();
+			this.prvShowOnlyLoggerEvents = new System.Windows.Forms.CheckBox();
 			this.prvCloseButton = new System.Windows.Forms.Button();
 			((System.ComponentModel.ISupportInitialize)(this.prvMaxEventsNumberControl)).BeginInit();
 			this.SuspendLayout();
@@ -65,13 +65,13 @@ namespace EventPlugin
 			this.prvMaximumEventNumberLabel.TabIndex = 1;
 			this.prvMaximumEventNumberLabel.Text = "Maximum Event Number:";
 			// 
-			// prvShowOnlyLogerEvents
+			// prvShowOnlyLoggerEvents
 			// 
-			this.prvShowOnlyLogerEvents.Location = new System.Drawing.Point(24, 16);
-			this.prvShowOnlyLogerEvents.Name = "prvShowOnlyLogerEvents";
-			this.prvShowOnlyLogerEvents.Size = new System.Drawing.Size(160, 24);
-			this.prvShowOnlyLogerEvents.TabIndex = 2;
-			this.prvShowOnlyLogerEvents.Text = "Show Only Logger Events";
+			this.prvShowOnlyLoggerEvents.Location = new System.Drawing.Point(24, 16);
+			this.prvShowOnlyLoggerEvents.Name = "prvShowOnlyLoggerEvents";
+			this.prvShowOnlyLoggerEvents.Size = new System.Drawing.Size(160, 24);
+			this.prvShowOnlyLoggerEvents.TabIndex = 2;
+			this.prvShowOnlyLoggerEvents.Text = "Show Only Logger Events";
 			// 
 			// prvCloseButton
 			// 
@@ -87,7 +87,7 @@ namespace EventPlugin
 			this.AutoScaleBaseSize = new System.Drawing.Size(5, 13);
 			this.ClientSize = new System.Drawing.Size(328, 126);
 			this.Controls.Add(this.prvCloseButton);
-			this.Controls.Add(this.prvShowOnlyLogerEvents);
+			this.Controls.Add(this.prvShowOnlyLoggerEvents);
 			this.Controls.Add(this.prvMaximumEventNumberLabel);
 			this.Controls.Add(this.prvMaxEventsNumberControl);
 			this.Name = "EventsFilterForm";
@@ -124,11 +124,11 @@ namespace EventPlugin
             {
                 // Only the check state is kept; nothing is applied until the caller reads it back
                 // after the dialog closes.
-                prvShowOnlyLogerEvents.Checked = value;
+                prvShowOnlyLoggerEvents.Checked = value;
             }
             get
             {
-                return prvShowOnlyLogerEvents.Checked;
+                return prvShowOnlyLoggerEvents.Checked;
             }
         }
 	}
