@@ -519,7 +519,7 @@ namespace EventPlugin
             }
         }
         //-----------------------------
-        public bool NeedThisConnection(string parConnectioName)
+        public bool NeedThisConnection(string parConnectionName)
         {
             return false;
         }
