@@ -51,7 +51,7 @@ namespace EventPlugin
         //---------------------------------------
         public void pubMessageEvent(EventPluginTypes.EventLogEntryInfo parEvent)
         {
-			prvAddEventToArrayList(parEvent);
+			prvAddReceivedEvent(parEvent);
         }
         //---------------------------------------
 		public MenuItem[] pubGetMenu()
@@ -64,7 +64,7 @@ namespace EventPlugin
         private bool prvPreviousEventIndexExist = false;
         private int prvPreviousEventIndex = 0;
         //---------------------------------------
-        private void prvAddEventToArrayList(EventPluginTypes.EventLogEntryInfo parEvent)
+        private void prvAddReceivedEvent(EventPluginTypes.EventLogEntryInfo parEvent)
         {
 			prvNewEventArrayListMutex.WaitOne();
 			// Entries are expected in consecutive order: the new entry's index minus one should
