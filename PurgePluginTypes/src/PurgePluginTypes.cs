@@ -2,7 +2,7 @@ using System;
 
 // *************
 // The common types of the Purge plugin and its connection
-// *************.
+// *************
 
 namespace PurgePluginTypes
 {
