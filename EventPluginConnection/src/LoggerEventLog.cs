@@ -18,7 +18,7 @@ namespace EventPluginConnection {
         /// Each subscriber is handed to the scheduler separately; the last lambda removes that
         /// subscriber from the event, so one remote viewer is dropped without blocking the rest.
         /// </summary>
-        private void pubMessageEvent(EventLogEntryInfo parEvent) {
+        private void prvMessageEvent(EventLogEntryInfo parEvent) {
             MessageEventDelegate locHandler = pubMessageEventDelegate;
             if (locHandler != null)
                 scheduler.schedule(locHandler.GetInvocationList(),
@@ -28,7 +28,7 @@ namespace EventPluginConnection {
         }
 
         public bool pubGetEventConnectionStatus() {
-            return EventServerHandler.pubEventServerHandler.pubConnectionStauts;
+            return EventServerHandler.pubEventServerHandler.pubConnectionStatus;
         }
 
         // start Event processing
@@ -36,14 +36,14 @@ namespace EventPluginConnection {
             scheduler.start();
             // The scheduler is started before the handler is attached so that entries arriving
             // right away have somewhere to be queued.
-            EventServerHandler.pubEventServerHandler.pubMessageEventDelegate += pubMessageEvent;
-            EventServerHandler.pubEventServerHandler.pubConnectionStauts = true;
+            EventServerHandler.pubEventServerHandler.pubMessageEventDelegate += prvMessageEvent;
+            EventServerHandler.pubEventServerHandler.pubConnectionStatus = true;
         }
 
         public void pubStopMonitoring() {
             // Detaching comes before stopping so that no new entry reaches a scheduler that has
             // already stopped.
-            EventServerHandler.pubEventServerHandler.pubMessageEventDelegate -= pubMessageEvent;
+            EventServerHandler.pubEventServerHandler.pubMessageEventDelegate -= prvMessageEvent;
             scheduler.stop();
         }
 
@@ -52,9 +52,9 @@ namespace EventPluginConnection {
             return EventServer.WELLAVEXLog.pubWELLAVEXLog.pubSourceNames.Count;
         }
 
-        public string pubGetSourceName(int parSourceCount) {
+        public string pubGetSourceName(int parSourceIndex) {
             // The index runs from 0 to pubGetSourcesNumber() - 1.
-            return (string)EventServer.WELLAVEXLog.pubWELLAVEXLog.pubSourceNames[parSourceCount];
+            return (string)EventServer.WELLAVEXLog.pubWELLAVEXLog.pubSourceNames[parSourceIndex];
         }             
 
         public int pubGetCurrentIndex() {
@@ -114,7 +114,7 @@ namespace EventPluginConnection {
         public ArrayList pubGetEventLogArray(int parMaxEventNumber) {
             ArrayList locArr = new ArrayList();
             EventLogEntryCollection locColl = EventServer.WELLAVEXLog.pubWELLAVEXLog.pubEventLog.Entries;
-            int d = locColl.Count;
+            int locCount = locColl.Count;
             int i = 0;
             // Starts from the current value, so pubPrevIndex is left unchanged when no entry is
             // read.
@@ -122,10 +122,10 @@ namespace EventPluginConnection {
 
             // Takes only the newest entries: with 1000 entries and a limit of 50, reading starts
             // at position 950.
-            if (d > parMaxEventNumber)
-                i = d - parMaxEventNumber;
+            if (locCount > parMaxEventNumber)
+                i = locCount - parMaxEventNumber;
 
-            while (i < d) {
+            while (i < locCount) {
                 EventLogEntryInfo locEvntItem;
                 try {
                     locEvntItem = new EventLogEntryInfo(locColl[i]);
@@ -145,12 +145,12 @@ namespace EventPluginConnection {
         public ArrayList pubGetEventLogFilteredByTimeArray(DateTime parBegin, DateTime parEnd) {
             ArrayList locArr = new ArrayList();
             EventLogEntryCollection locColl = EventServer.WELLAVEXLog.pubWELLAVEXLog.pubEventLog.Entries;
-            int d = locColl.Count;
+            int locCount = locColl.Count;
             int i = 0;
             
             // Only entries from parBegin to parEnd are returned; there is no catch, so a failed
             // read is thrown to the caller.
-            while (i < d) {
+            while (i < locCount) {
                 EventLogEntryInfo locEvntItem = new EventLogEntryInfo(locColl[i]);
                 if (locEvntItem.pubTime >= parBegin && locEvntItem.pubTime <= parEnd)
                     locArr.Add(locEvntItem);
