@@ -214,7 +214,7 @@ namespace LoggerPluginTypes
 		/// Returns the line count of one channel; pubGetWholeLinesNumber gives the total over all
 		/// channels.
 		/// </summary>
-		Int32	pubGetLinesNumber(Int32 locChannelsNumber);
+		Int32	pubGetLinesNumber(Int32 parChannelNumber);
 		Int32	pubGetChannelsNumber();
 		Single	pubGetVuLevelMin();
 		Single	pubGetVuLevelRange();
