@@ -11,10 +11,9 @@ namespace LoggerPluginConnection
 		/// Remotable facade: every call is forwarded to the server's LoggerServerHandler singleton,
 		/// so all clients share one server state.
 		/// </summary>
-		public int pubGetLinesNumber(int locChannelsNumber)
+		public int pubGetLinesNumber(int parChannelNumber)
 		{
-			// The parameter is a channel index, despite its name.
-			return LoggerServerHandler.Instance.pubGetLinesNumber(locChannelsNumber);
+			return LoggerServerHandler.Instance.pubGetLinesNumber(parChannelNumber);
 		}
 		public int pubGetChannelsNumber()
 		{

@@ -444,10 +444,10 @@ public class LoggerServerHandler
     }//an action (to stop the LoggerServer)
 
     //return LoggerServer_LinesNumber , use in this class and other
-    public int pubGetLinesNumber(int locChannelsNumber)
+    public int pubGetLinesNumber(int parChannelNumber)
     {
-    	// The argument is a channel number, despite its name, and it goes to the server unchanged.
-    	return prvIRealTimeLogger.GetLinesNumber(locChannelsNumber);
+    	// The channel number goes to the server unchanged.
+    	return prvIRealTimeLogger.GetLinesNumber(parChannelNumber);
     }//return LoggerServer_LinesNumber
 
     //return LoggerServer_ChannelsNumber , use in this class and other
