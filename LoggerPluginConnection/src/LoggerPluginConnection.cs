@@ -74,9 +74,9 @@ namespace LoggerPluginConnection
 			reflection=(LineLevelReflection)Activator.GetObject(typeof(LineLevelReflection),
 				parURI+"/BraneNo/LineLevelReflection");
 			//Set output objects:	
-			prvILoggerPluginControl.pubSetCommonInterface((ICommon)LoggerInformation);
+			prvILoggerPluginControl.pubSetCommonInterface(LoggerInformation);
 			if (prvILoggerEvent!=null)
-				prvILoggerPluginControl.pubSetReflectionControlInterface((IReflectionControl)reflection);
+				prvILoggerPluginControl.pubSetReflectionControlInterface(reflection);
 
 			//if plugin visible is true then
 			//the following will initialise events
@@ -191,30 +191,30 @@ namespace LoggerPluginConnection
 						for(int j=0;j<locLinesNumber;j++)
 						{
 							LevelEventArgs locLevelEventArg = 
-								new LevelEventArgs(i,j,(IReflectionControl)reflection);
+								new LevelEventArgs(i,j,reflection);
 							prvILoggerEvent.pubLevelEvent(locLevelEventArg);
 
 							TrigerLevelEventArgs locTrigerLevelEventArgs = 
-								new TrigerLevelEventArgs(i,j,(IReflectionControl)reflection);
+								new TrigerLevelEventArgs(i,j,reflection);
 							prvILoggerEvent.pubTrigerLevelEvent(locTrigerLevelEventArgs);
 
 							VoxModeEventArgs locVoxModeEventArgs = 
-								new VoxModeEventArgs(i,j,(IReflectionControl)reflection);
+								new VoxModeEventArgs(i,j,reflection);
 							prvILoggerEvent.pubVoxModeEvent(locVoxModeEventArgs);
 
 							LineNameEventArgs locLineNameEventArgs = 
-								new LineNameEventArgs(i,j,(IReflectionControl)reflection);
+								new LineNameEventArgs(i,j,reflection);
 							prvILoggerEvent.pubLineNameEvent(locLineNameEventArgs);
 						}
 					}
 
 					// Channel info and local path are sent for index 0 only.
 					ChannelInfoEventArgs locChInfoEventArgs = 
-						new ChannelInfoEventArgs(0,(IReflectionControl)reflection);
+						new ChannelInfoEventArgs(0,reflection);
 					prvILoggerEvent.pubChannelInfoEvent(locChInfoEventArgs);
 
 					LocalPathEventArgs locLpthEventArgs = 
-						new LocalPathEventArgs(0,(IReflectionControl)reflection);
+						new LocalPathEventArgs(0,reflection);
 					prvILoggerEvent.pubLocalPathEvent(locLpthEventArgs);
 				}
 				//if plugin is not displayed reset events 	
