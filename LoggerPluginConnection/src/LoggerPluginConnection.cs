@@ -82,16 +82,16 @@ namespace LoggerPluginConnection
 			//the following will initialise events
 			//so this occurs only if the plugin dialog is displayed
 			if(prvILoggerEvent!=null)
-				pubSetLoggerEvents();
+				prvSetLoggerEvents();
 
 			//try to connect
 			LoggerInformation.pubGetChannelsNumber();
 		}
 		//-----------------------------------------
-		private void pubSetLoggerEvents()
+		private void prvSetLoggerEvents()
 		{
 			//reset Logger Events - no double event occurance
-			pubResetLoggerEvents();
+			prvResetLoggerEvents();
 			// Guards against subscribing twice, which would deliver every server event twice to
 			// the display.
 			if(!prvEventsWasSet)
@@ -112,7 +112,7 @@ namespace LoggerPluginConnection
 			}
 		}
 		//-----------------------------------------
-		private void pubResetLoggerEvents()
+		private void prvResetLoggerEvents()
 		{
 			// Removal uses fresh delegates; this works because delegate equality compares target
 			// and method, not instance.
@@ -142,7 +142,7 @@ namespace LoggerPluginConnection
 			// Events were only ever set when an event sink exists, so there is nothing to reset
 			// otherwise.
 			if (prvILoggerEvent!=null)
-				pubResetLoggerEvents();
+				prvResetLoggerEvents();
 		}
 		//-----------------------------------------
 		public bool pubCheckConnection()
@@ -178,7 +178,7 @@ namespace LoggerPluginConnection
 				{
 					// Showing the plugin resubscribes and restarts monitoring before the initial
 					// values are pushed.
-					pubSetLoggerEvents();
+					prvSetLoggerEvents();
 
 					// IMPORTANT! When we do not use Event provided by reflection,
 					// in addition no use of IdleLoggerTest function (which also 
@@ -220,7 +220,7 @@ namespace LoggerPluginConnection
 				//if plugin is not displayed reset events 	
 				else
 				{
-					pubResetLoggerEvents();
+					prvResetLoggerEvents();
 				}
 			}
 		}
