@@ -4,7 +4,7 @@ using System.Collections.Generic;
 namespace LoggerPluginConnection 
 {
 /// <summary>
-/// This is the Proxy between PurgePlugin and LoggerServer
+/// This is the Proxy between LoggerPlugin and LoggerServer
 /// </summary>
 public class LoggerServerHandler
 {
