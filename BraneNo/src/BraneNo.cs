@@ -24,12 +24,12 @@ namespace BraneNo
         /// Runs a step between "trying" and "done" trace lines; on failure it logs the full
         /// exception and rethrows, so the service manager still sees the error.
         /// </summary>
-        private static void Do(string description, Step a)
+        private static void Do(string description, Step step)
         {
             try
             {
                 Log(description + ": trying...");
-                a();
+                step();
                 Log(description + ": done");
             }
             catch (Exception e)
