@@ -74,24 +74,24 @@ namespace LoggerPluginConnection
 			reflection=(LineLevelReflection)Activator.GetObject(typeof(LineLevelReflection),
 				parURI+"/BraneNo/LineLevelReflection");
 			//Set output objects:	
-			prvILoggerPluginControl.pubSetCommonInterface((ICommon)LoggerInformation);
+			prvILoggerPluginControl.pubSetCommonInterface(LoggerInformation);
 			if (prvILoggerEvent!=null)
-				prvILoggerPluginControl.pubSetReflectionControlInterface((IReflectionControl)reflection);
+				prvILoggerPluginControl.pubSetReflectionControlInterface(reflection);
 
 			//if plugin visible is true then
 			//the following will initialise events
 			//so this occurs only if the plugin dialog is displayed
 			if(prvILoggerEvent!=null)
-				pubSetLoggerEvents();
+				prvSetLoggerEvents();
 
 			//try to connect
 			LoggerInformation.pubGetChannelsNumber();
 		}
 		//-----------------------------------------
-		private void pubSetLoggerEvents()
+		private void prvSetLoggerEvents()
 		{
 			//reset Logger Events - no double event occurance
-			pubResetLoggerEvents();
+			prvResetLoggerEvents();
 			// Guards against subscribing twice, which would deliver every server event twice to
 			// the display.
 			if(!prvEventsWasSet)
@@ -112,7 +112,7 @@ namespace LoggerPluginConnection
 			}
 		}
 		//-----------------------------------------
-		private void pubResetLoggerEvents()
+		private void prvResetLoggerEvents()
 		{
 			// Removal uses fresh delegates; this works because delegate equality compares target
 			// and method, not instance.
@@ -142,7 +142,7 @@ namespace LoggerPluginConnection
 			// Events were only ever set when an event sink exists, so there is nothing to reset
 			// otherwise.
 			if (prvILoggerEvent!=null)
-				pubResetLoggerEvents();
+				prvResetLoggerEvents();
 		}
 		//-----------------------------------------
 		public bool pubCheckConnection()
@@ -178,7 +178,7 @@ namespace LoggerPluginConnection
 				{
 					// Showing the plugin resubscribes and restarts monitoring before the initial
 					// values are pushed.
-					pubSetLoggerEvents();
+					prvSetLoggerEvents();
 
 					// IMPORTANT! When we do not use Event provided by reflection,
 					// in addition no use of IdleLoggerTest function (which also 
@@ -191,36 +191,36 @@ namespace LoggerPluginConnection
 						for(int j=0;j<locLinesNumber;j++)
 						{
 							LevelEventArgs locLevelEventArg = 
-								new LevelEventArgs(i,j,(IReflectionControl)reflection);
+								new LevelEventArgs(i,j,reflection);
 							prvILoggerEvent.pubLevelEvent(locLevelEventArg);
 
 							TrigerLevelEventArgs locTrigerLevelEventArgs = 
-								new TrigerLevelEventArgs(i,j,(IReflectionControl)reflection);
+								new TrigerLevelEventArgs(i,j,reflection);
 							prvILoggerEvent.pubTrigerLevelEvent(locTrigerLevelEventArgs);
 
 							VoxModeEventArgs locVoxModeEventArgs = 
-								new VoxModeEventArgs(i,j,(IReflectionControl)reflection);
+								new VoxModeEventArgs(i,j,reflection);
 							prvILoggerEvent.pubVoxModeEvent(locVoxModeEventArgs);
 
 							LineNameEventArgs locLineNameEventArgs = 
-								new LineNameEventArgs(i,j,(IReflectionControl)reflection);
+								new LineNameEventArgs(i,j,reflection);
 							prvILoggerEvent.pubLineNameEvent(locLineNameEventArgs);
 						}
 					}
 
 					// Channel info and local path are sent for index 0 only.
 					ChannelInfoEventArgs locChInfoEventArgs = 
-						new ChannelInfoEventArgs(0,(IReflectionControl)reflection);
+						new ChannelInfoEventArgs(0,reflection);
 					prvILoggerEvent.pubChannelInfoEvent(locChInfoEventArgs);
 
 					LocalPathEventArgs locLpthEventArgs = 
-						new LocalPathEventArgs(0,(IReflectionControl)reflection);
+						new LocalPathEventArgs(0,reflection);
 					prvILoggerEvent.pubLocalPathEvent(locLpthEventArgs);
 				}
 				//if plugin is not displayed reset events 	
 				else
 				{
-					pubResetLoggerEvents();
+					prvResetLoggerEvents();
 				}
 			}
 		}

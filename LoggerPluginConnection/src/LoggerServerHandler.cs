@@ -4,7 +4,7 @@ using System.Collections.Generic;
 namespace LoggerPluginConnection 
 {
 /// <summary>
-/// This is the Proxy between PurgePlugin and LoggerServer
+/// This is the Proxy between LoggerPlugin and LoggerServer
 /// </summary>
 public class LoggerServerHandler
 {
@@ -444,10 +444,10 @@ public class LoggerServerHandler
     }//an action (to stop the LoggerServer)
 
     //return LoggerServer_LinesNumber , use in this class and other
-    public int pubGetLinesNumber(int locChannelsNumber)
+    public int pubGetLinesNumber(int parChannelNumber)
     {
-    	// The argument is a channel number, despite its name, and it goes to the server unchanged.
-    	return prvIRealTimeLogger.GetLinesNumber(locChannelsNumber);
+    	// The channel number goes to the server unchanged.
+    	return prvIRealTimeLogger.GetLinesNumber(parChannelNumber);
     }//return LoggerServer_LinesNumber
 
     //return LoggerServer_ChannelsNumber , use in this class and other
