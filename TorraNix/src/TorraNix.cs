@@ -23,12 +23,12 @@ namespace TorraNix
 		/// Runs one step, tracing its start and success, and traces the full exception text before
 		/// letting it propagate.
 		/// </summary>
-		static void Do(string description, Step a)
+		static void Do(string description, Step step)
 		{
 			try
 			{
 				Log(description+": trying...");
-				a();
+				step();
 				Log(description+": done");				
 			}
 			catch(Exception e)
