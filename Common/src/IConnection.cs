@@ -10,7 +10,7 @@ namespace Common
 		/// </summary>
 		StatusBarEventArgs		pubGetStatusBarArgs();
 
-		void					pubAttachToPlugin(IPlugin parILoggerControl);
+		void					pubAttachToPlugin(IPlugin parPlugin);
 		void					pubDetachFromPlugin();
 		void					pubConnectToLoggerServer(string parURI);
 		void					pubDisconnectFromLoggerServer();
