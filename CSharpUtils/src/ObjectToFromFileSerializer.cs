@@ -9,19 +9,19 @@ namespace CSharpUtils {
 		
 		/// <summary>
 		/// Returns null when the file cannot be opened or its contents do not deserialize as
-		/// prtType; the stream is closed on both paths.
+		/// parType; the stream is closed on both paths.
 		/// </summary>
-		protected static Object prtReadSettings (String prtFileName, Type prtType) {
+		protected static Object prtReadSettings (String parFileName, Type parType) {
 			FileStream fs;
 			try {
-				fs = new FileStream (prtFileName, FileMode.Open);
+				fs = new FileStream (parFileName, FileMode.Open);
 			} catch {
 				return null;
 			}
 			XmlSerializer s;
 			Object result;
 			try {
-				s = new XmlSerializer (prtType);
+				s = new XmlSerializer (parType);
 				result = s.Deserialize (fs);
 			} catch {
 				fs.Close ();
@@ -32,10 +32,10 @@ namespace CSharpUtils {
 			return result;
 		}
 		
-		protected void prtWriteSettings (String prtFileName, Type prtType) {
-			using (TextWriter tw = new StreamWriter (prtFileName)) {
-			XmlSerializer s = new XmlSerializer (prtType);
-			// Serializes this instance, so prtType must be this object's type or a base
+		protected void prtWriteSettings (String parFileName, Type parType) {
+			using (TextWriter tw = new StreamWriter (parFileName)) {
+			XmlSerializer s = new XmlSerializer (parType);
+			// Serializes this instance, so parType must be this object's type or a base
 			// XmlSerializer accepts for it.
 			s.Serialize (tw, this);
 			}
