@@ -133,11 +133,10 @@ namespace ConfApp
         /// </summary>
         void CreatePluginTree()
         {
-            string hostname = settings.Host;
             ArrayList treenodes = new ArrayList();
             List<PluginInfo> plugins = settings.GetPresentPlugins();
             for (int i = 0; i < plugins.Count; ++i) {
-                PluginInfo plugin = plugins[i] as PluginInfo;
+                PluginInfo plugin = plugins[i];
                 TreeNode node = new TreeNode(plugin.Name);
                 node.Tag = new PluginInfo(plugin);
                 treenodes.Add(node);
