@@ -38,7 +38,7 @@ public class ConfAppTests : IDisposable
 	PluginHost Host(string parPluginCfg)
 	{
 		File.WriteAllText("plugin.cfg", parPluginCfg);
-		return new PluginHost((ConfAppSettings)ConfAppSettings.ReadSettings(), AppDomain.CurrentDomain.BaseDirectory);
+		return new PluginHost(ConfAppSettings.ReadSettings(), AppDomain.CurrentDomain.BaseDirectory);
 	}
 
 	static int ClosedPort()
@@ -136,7 +136,7 @@ public class ConfAppTests : IDisposable
 		tabs.SelectedIndex = 0;
 		form.Location = new Point(140, 110);
 		form.Close();
-		s = (ConfAppSettings)ConfAppSettings.ReadSettings();
+		s = ConfAppSettings.ReadSettings();
 		Assert.Equal("ConfigPlugin", s.ActivePluginName);
 		Assert.Equal(new Point(140, 110), s.Location);
 	}

@@ -52,7 +52,7 @@ namespace ConfApp
         /// Falls back to defaults when the file cannot be read, then marks presence; Present is
         /// XmlIgnore, so it is always recomputed here.
         /// </summary>
-        public static object ReadSettings()
+        public static ConfAppSettings ReadSettings()
         {
             ConfAppSettings settings = prtReadSettings("ConfAppSettings.xml", typeof(ConfAppSettings)) as ConfAppSettings;
             if (settings == null)

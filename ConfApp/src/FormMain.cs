@@ -42,7 +42,7 @@ namespace ConfApp
 		public FormMain()
 		{
 			InitializeComponent();
-			prvSettings = (ConfAppSettings)ConfAppSettings.ReadSettings();
+			prvSettings = ConfAppSettings.ReadSettings();
 			StartPosition = FormStartPosition.Manual;
 			Location = prvSettings.Location;
 			Size = prvSettings.Size;
