@@ -44,18 +44,18 @@ namespace ConfApp
             this.ClientSize = new System.Drawing.Size(292, (int)((nLabelsInAll + 3.5)*prvYStep));
 			for (int k = 0; k < nLabelsInAll; k++)
 			{
-				Label label1= new Label();
-				label1.AutoSize = true;
-				label1.Font = new Font("Microsoft Sans Serif", 8.25F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(204)));
-				label1.Location = new Point(prvX, nextY);
-				label1.Name = "Label" + k;
-				label1.Size = new Size(215, 13);
-				label1.TabIndex = k+1;
-				label1.Text = "Label" + k;
-				label1.Visible = true;
+				Label label = new Label();
+				label.AutoSize = true;
+				label.Font = new Font("Microsoft Sans Serif", 8.25F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(204)));
+				label.Location = new Point(prvX, nextY);
+				label.Name = "Label" + k;
+				label.Size = new Size(215, 13);
+				label.TabIndex = k+1;
+				label.Text = "Label" + k;
+				label.Visible = true;
 				nextY = nextY + prvYStep;
-				Controls.Add(label1);
-				prvLabels[k] = label1;
+				Controls.Add(label);
+				prvLabels[k] = label;
 			}
 
 			// Versions fill labels 2..n+1, after the product and utility version labels.
@@ -65,13 +65,13 @@ namespace ConfApp
 			
 			// Reads DisplayName, falling back to DisplayVersion and then to "Unknown" when the
 			// uninstall key or value is absent.
-			string ProductVersion = (string)Registry.GetValue("HKEY_LOCAL_MACHINE\\SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Uninstall\\WELLAVEX Audio Logger_is1",
+			string softwareVersion = (string)Registry.GetValue("HKEY_LOCAL_MACHINE\\SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Uninstall\\WELLAVEX Audio Logger_is1",
 				"DisplayName",
 				Registry.GetValue("HKEY_LOCAL_MACHINE\\SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Uninstall\\WELLAVEX Audio Logger_is1",
 				"DisplayVersion", "Unknown"));
 
 
-			prvLabels[0].Text = "Software version: " + ProductVersion;
+			prvLabels[0].Text = "Software version: " + softwareVersion;
 			prvLabels[1].Text = "WELLAVEX Logger Integration Utility: " +
 				FileVersionInfo.GetVersionInfo(Assembly.GetExecutingAssembly().Location).FileVersion;
 
