@@ -80,18 +80,18 @@ namespace ConfigPluginTypes
      // both end in the empty catch.
      try
       {
-       locIntegerMaximum = Int32.Parse(pubParameterMaximum.ToString(), System.Globalization.NumberStyles.Integer);
+       locIntegerMaximum = Int32.Parse(pubParameterMaximum, System.Globalization.NumberStyles.Integer);
       }
      catch (Exception){}
      try
       {
-       locIntegerMinimum = Int32.Parse(pubParameterMinimum.ToString(), System.Globalization.NumberStyles.Integer);
+       locIntegerMinimum = Int32.Parse(pubParameterMinimum, System.Globalization.NumberStyles.Integer);
       }
      catch (Exception){}
      try
       {
        // Non-integer input is returned as given, not clamped or rejected.
-       locPossibleIntegerNumberValue = Int32.Parse(parValue.ToString(), System.Globalization.NumberStyles.Integer);
+       locPossibleIntegerNumberValue = Int32.Parse(parValue, System.Globalization.NumberStyles.Integer);
       }
      catch (Exception)
       { 
