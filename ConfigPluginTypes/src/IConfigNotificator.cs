@@ -42,7 +42,8 @@ namespace ConfigPluginTypes
   /// </summary>
   bool SetParameterValue(int parSectionNumber, int parParameterNumber, String parValue);
   /// <summary>
-  /// Same operation as SetParameterValues1; the two names differ only by the trailing 1.
+  /// Takes Parameter_Value items (section and parameter counts); SetParameterValues1 takes
+  /// Parameter_Value1 items (section and parameter names).
   /// </summary>
   bool SetParameterValues(ArrayList parChangedParameters);
   bool SetParameterValues1(ArrayList parChangedParameters);
