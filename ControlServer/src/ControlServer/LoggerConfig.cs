@@ -36,7 +36,7 @@ namespace ControlServer
             prvIniFile = new IniFile(iniFileName);
             using (iniFileReader reader = new iniFileReader(prvIniFile, prvTimeout))
             {
-                IIniFile ini = reader.op_MemberSelection();
+                IIniFile ini = reader.getFile();
                 int lines = 0;
                 for (int n = 1; ini.HasSection("Device" + n.ToString("D2")); n++)
                 {
@@ -190,7 +190,7 @@ namespace ControlServer
                         return true;
                     using (iniFileLocker locker = new iniFileLocker(prvIniFile, prvTimeout))
                         foreach (Parameter_Value changed in args.parChangedParameters)
-                            locker.op_MemberSelection().SetValue(prvSections[changed.pubSectionCount].pubPhysicalName,
+                            locker.getFile().SetValue(prvSections[changed.pubSectionCount].pubPhysicalName,
                                 GetParameter_Info(changed.pubSectionCount, changed.pubParameterCount).pubParameterName, changed.pubParameterValue);
                     foreach (Parameter_Info parameter in pending)
                     {

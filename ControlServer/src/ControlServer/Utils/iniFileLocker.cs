@@ -8,11 +8,9 @@ namespace ControlServer.Utils;
 
 internal partial class iniFileLocker : iniFileOwner
 	{
-		[SpecialName]
-		public IIniFile op_MemberSelection()
+		public IIniFile getFile()
 		{
-			ConfigFile.IIniFile file = this.file;
-			return file;
+			return this.file;
 		}
 
 		[HandleProcessCorruptedStateExceptions]

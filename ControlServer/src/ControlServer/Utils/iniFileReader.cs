@@ -8,12 +8,10 @@ namespace ControlServer.Utils;
 
 internal partial class iniFileReader : iniFileOwner
 	{
-		[SpecialName]
-		public IIniFile op_MemberSelection()
+		public IIniFile getFile()
 		{
 			// Returns null once the reader has been disposed.
-			ConfigFile.IIniFile file = this.file;
-			return file;
+			return this.file;
 		}
 
 		[HandleProcessCorruptedStateExceptions]
