@@ -15,7 +15,7 @@ internal partial class iniFileReader
 			this.file = parFile;
 		}
 
-		public void destructiveUnidleFile()
+		public void destructiveUnlockFile()
 		{
 			if (this.file != null)
 				this.file.EndRead();

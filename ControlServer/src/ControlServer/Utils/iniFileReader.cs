@@ -21,9 +21,9 @@ internal partial class iniFileReader : iniFileOwner
 			{
 				try
 				{
-					// Unidle runs before the base drops the file reference; finally drops it even
+					// Unlock runs before the base drops the file reference; finally drops it even
 					// if this throws.
-					this.destructiveUnidleFile();
+					this.destructiveUnlockFile();
 				}
 				finally
 				{
