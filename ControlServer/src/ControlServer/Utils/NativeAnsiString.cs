@@ -12,17 +12,15 @@ internal class NativeAnsiString : IDisposable
 		/// <summary>
 		/// Copies the string into unmanaged ANSI memory owned by this object; Dispose frees it.
 		/// </summary>
-		public unsafe NativeAnsiString(string s)
+		public NativeAnsiString(string s)
 		{
-			IntPtr intPtr = Marshal.StringToHGlobalAnsi(s);
-			this.owningHGlobal = intPtr;
+			this.owningHGlobal = Marshal.StringToHGlobalAnsi(s);
 		}
 
-		[SpecialName]
-		public unsafe sbyte* op_FunctionCall()
+		public unsafe sbyte* getPointer()
 		{
 			// The pointer is valid only until Dispose frees the buffer.
-			return (sbyte*)((void*)this.owningHGlobal);
+			return (sbyte*)this.owningHGlobal;
 		}
 
 		public void Dispose()
