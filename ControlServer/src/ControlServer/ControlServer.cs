@@ -47,7 +47,7 @@ namespace ControlServer
         }
 
         // index of the parameter named parName (case-insensitive), -1 when absent
-        public int prvFindParameterIndex(string parName)
+        public int pubFindParameterIndex(string parName)
         {
             for (int i = 0; i < pubParamList.Count; i++)
                 if (string.Compare(pubParamList[i].pubParameterName, parName, true) == 0)
@@ -65,7 +65,7 @@ namespace ControlServer
         }
 
         // first section whose physical name (Line03) or base name (Line) is parName, -1 when absent
-        public int prvFindSectionIndex(string parName)
+        public int pubFindSectionIndex(string parName)
         {
             for (int i = 0; i < this.Count; i++)
                 if (string.Compare(this[i].pubPhysicalName, parName, true) == 0
@@ -104,7 +104,7 @@ namespace ControlServer
                 string value = isOperand && dependency.pubDependencyValue == "value" ? this.prvDependencyFormula(parSectionCount, dependency) : null;
                 if (value == null)
                     continue;
-                int first = this.prvSectionList.prvFindSectionIndex(dependency.pubSectionName);
+                int first = this.prvSectionList.pubFindSectionIndex(dependency.pubSectionName);
                 SectionInfo target = this.prvSectionList[first].pubAliases[0];
                 int last = first + 1;
                 if (target.pubSectionType == "indexable" && string.Compare(target.pubSectionName, sectionName, true) == 0)
@@ -116,7 +116,7 @@ namespace ControlServer
                     last = first + target.pubIndexableSectionNumber;
                 for (int i = first; i < last; i++)
                 {
-                    int parameter = this.prvSectionList[i].prvFindParameterIndex(dependency.pubParameterName);
+                    int parameter = this.prvSectionList[i].pubFindParameterIndex(dependency.pubParameterName);
                     result.Add(new Parameter_Value(i, parameter, this.prvSectionList[i].pubParamList[parameter].pubValidate(value)));
                 }
             }
@@ -168,7 +168,7 @@ namespace ControlServer
         {
             // Stays null when either the section or the parameter name is not found.
             Parameter_Info result = null;
-            int sectionIndex = this.prvSectionList.prvFindSectionIndex(parParameter_FullName.pubSectionName);
+            int sectionIndex = this.prvSectionList.pubFindSectionIndex(parParameter_FullName.pubSectionName);
             if (sectionIndex != -1)
             {
                 string sectionType = this.prvSectionList[sectionIndex].pubAliases[0].pubSectionType;
@@ -179,7 +179,7 @@ namespace ControlServer
                     sectionIndex = parSectionCount;
                 }
                 ExtSectionInfo section = this.prvSectionList[sectionIndex];
-                int parameterIndex = section.prvFindParameterIndex(parParameter_FullName.pubParameterName);
+                int parameterIndex = section.pubFindParameterIndex(parParameter_FullName.pubParameterName);
                 if (parameterIndex != -1)
                 {
                     result = section.pubParamList[parameterIndex];

@@ -107,7 +107,7 @@ namespace ControlServer
 
         public SectionInfo GetSectionInfoByName(string parSectionName)
         {
-            int section = prvSections.prvFindSectionIndex(parSectionName);
+            int section = prvSections.pubFindSectionIndex(parSectionName);
             return section == -1 ? null : GetSectionInfo(section);
         }
 
@@ -155,8 +155,8 @@ namespace ControlServer
         // the section (physical name such as Line03) and parameter indexes of a name, null when absent
         private Parameter_Value prvFind(string parSectionName, string parParameterName, string parValue)
         {
-            int section = prvSections.prvFindSectionIndex(parSectionName);
-            int parameter = section == -1 ? -1 : prvSections[section].prvFindParameterIndex(parParameterName);
+            int section = prvSections.pubFindSectionIndex(parSectionName);
+            int parameter = section == -1 ? -1 : prvSections[section].pubFindParameterIndex(parParameterName);
             return parameter == -1 ? null : new Parameter_Value(section, parameter, parValue);
         }
 
