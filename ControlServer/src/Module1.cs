@@ -615,8 +615,7 @@ partial class Module1
         var fullName = new ConfigPluginTypes.Parameter_FullName();
         fullName.pubSectionName = sectionName;
         fullName.pubParameterName = parameterName;
-        var b = fullName;
-        return ((ConfigPluginTypes.Parameter_FullName)b);
+        return fullName;
     }
 
 
