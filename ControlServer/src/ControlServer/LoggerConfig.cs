@@ -36,7 +36,7 @@ namespace ControlServer
             prvIniFile = new IniFile(iniFileName);
             using (iniFileReader reader = new iniFileReader(prvIniFile, prvTimeout))
             {
-                IIniFile ini = reader.op_MemberSelection();
+                IIniFile ini = reader.getFile();
                 int lines = 0;
                 for (int n = 1; ini.HasSection("Device" + n.ToString("D2")); n++)
                 {
@@ -107,7 +107,7 @@ namespace ControlServer
 
         public SectionInfo GetSectionInfoByName(string parSectionName)
         {
-            int section = prvSections.prvFindSectionIndex(parSectionName);
+            int section = prvSections.pubFindSectionIndex(parSectionName);
             return section == -1 ? null : GetSectionInfo(section);
         }
 
@@ -155,8 +155,8 @@ namespace ControlServer
         // the section (physical name such as Line03) and parameter indexes of a name, null when absent
         private Parameter_Value prvFind(string parSectionName, string parParameterName, string parValue)
         {
-            int section = prvSections.prvFindSectionIndex(parSectionName);
-            int parameter = section == -1 ? -1 : prvSections[section].prvFindParameterIndex(parParameterName);
+            int section = prvSections.pubFindSectionIndex(parSectionName);
+            int parameter = section == -1 ? -1 : prvSections[section].pubFindParameterIndex(parParameterName);
             return parameter == -1 ? null : new Parameter_Value(section, parameter, parValue);
         }
 
@@ -190,7 +190,7 @@ namespace ControlServer
                         return true;
                     using (iniFileLocker locker = new iniFileLocker(prvIniFile, prvTimeout))
                         foreach (Parameter_Value changed in args.parChangedParameters)
-                            locker.op_MemberSelection().SetValue(prvSections[changed.pubSectionCount].pubPhysicalName,
+                            locker.getFile().SetValue(prvSections[changed.pubSectionCount].pubPhysicalName,
                                 GetParameter_Info(changed.pubSectionCount, changed.pubParameterCount).pubParameterName, changed.pubParameterValue);
                     foreach (Parameter_Info parameter in pending)
                     {

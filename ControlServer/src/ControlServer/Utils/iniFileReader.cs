@@ -8,12 +8,10 @@ namespace ControlServer.Utils;
 
 internal partial class iniFileReader : iniFileOwner
 	{
-		[SpecialName]
-		public IIniFile op_MemberSelection()
+		public IIniFile getFile()
 		{
 			// Returns null once the reader has been disposed.
-			ConfigFile.IIniFile file = this.file;
-			return file;
+			return this.file;
 		}
 
 		[HandleProcessCorruptedStateExceptions]
@@ -23,9 +21,9 @@ internal partial class iniFileReader : iniFileOwner
 			{
 				try
 				{
-					// Unidle runs before the base drops the file reference; finally drops it even
+					// Unlock runs before the base drops the file reference; finally drops it even
 					// if this throws.
-					this.destructiveUnidleFile();
+					this.destructiveUnlockFile();
 				}
 				finally
 				{
