@@ -258,7 +258,7 @@ namespace VuMeterLibrary
                 {
                     // The rectangle must be computed before prvValue is overwritten, because it
                     // spans from the old level (prvValue) to the new one (parValue).
-                    lvRectangle = prvComputeVuLevelChagingRectanle(parValue);
+                    lvRectangle = prvComputeVuLevelChangingRectangle(parValue);
                     prvValue = parValue;
                     Invalidate(lvRectangle);
                 }
@@ -453,7 +453,7 @@ namespace VuMeterLibrary
         /// <returns>
         /// The surrounding rectangle 
         /// </returns>
-        protected Rectangle prvComputeVuLevelChagingRectanle(float parValue)
+        protected Rectangle prvComputeVuLevelChangingRectangle(float parValue)
         {
             int lvPos2 = (int)prvComputeDBmPosF(parValue);
             int lvPos1 = (int)prvComputeDBmPosF(prvValue);
