@@ -722,7 +722,7 @@ namespace VuMeterLibrary
         /// <param name="e">
         /// A <see cref="MouseEventArgs"/>
         /// </param>
-        private void LoggerProgressBar_MouseDown(object sender, MouseEventArgs e)
+        private void VuMeterProgressBar_MouseDown(object sender, MouseEventArgs e)
         {
             PointF lvPoint;
             RectangleF lvSlider;
@@ -762,7 +762,7 @@ namespace VuMeterLibrary
         /// <param name="e">
         /// A <see cref="MouseEventArgs"/>
         /// </param>
-        private void LoggerProgressBar_MouseUp(object sender, MouseEventArgs e)
+        private void VuMeterProgressBar_MouseUp(object sender, MouseEventArgs e)
         {
             // The level is reported once, on release, not on every move.
             if (prvLeftButtonDown)
@@ -785,7 +785,7 @@ namespace VuMeterLibrary
         /// <param name="e">
         /// A <see cref="MouseEventArgs"/>
         /// </param>
-        private void LoggerProgressBar_MouseMove(object sender, MouseEventArgs e)
+        private void VuMeterProgressBar_MouseMove(object sender, MouseEventArgs e)
         {
             PointF lvPoint;
             if (prvEnableTriggerLevel)
@@ -846,7 +846,7 @@ namespace VuMeterLibrary
         /// <param name="e">
         /// A <see cref="EventArgs"/>
         /// </param>
-        private void LoggerProgressBar_Click(object sender, EventArgs e)
+        private void VuMeterProgressBar_Click(object sender, EventArgs e)
         {
             RectangleF lvSlider = prvComputeBigSliderRect();
             // Clicks on the marker column are treated as part of dragging and do not open the
@@ -898,9 +898,9 @@ namespace VuMeterLibrary
         private void InitializeComponent()
         {
             this.DoubleBuffered = true;
-            this.MouseUp += new MouseEventHandler(LoggerProgressBar_MouseUp);
-            this.MouseMove += new MouseEventHandler(LoggerProgressBar_MouseMove);
-            this.MouseDown += new MouseEventHandler(LoggerProgressBar_MouseDown);
+            this.MouseUp += new MouseEventHandler(VuMeterProgressBar_MouseUp);
+            this.MouseMove += new MouseEventHandler(VuMeterProgressBar_MouseMove);
+            this.MouseDown += new MouseEventHandler(VuMeterProgressBar_MouseDown);
         }
     }
 }
