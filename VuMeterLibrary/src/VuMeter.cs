@@ -21,8 +21,8 @@ namespace VuMeterLibrary
     private System.ComponentModel.Container components = null;
 
     private string prvLevelPostfix = "";
-    private int prvLevelWigth = 40;
-    private int prvLineNameLabelWigth = 200;
+    private int prvLevelWidth = 40;
+    private int prvLineNameLabelWidth = 200;
     private bool prvShowRecMode = true;
 
     private int    prvLineNumber = -1;
@@ -264,17 +264,17 @@ namespace VuMeterLibrary
     }
 
     /// <summary> Setting width of a line's name </summary>
-    public void pubSetLineNameWigth(int parWigth) {
-      if(prvLineNameLabelWigth != parWigth) {
-        prvLineNameLabelWigth = parWigth;
+    public void pubSetLineNameWidth(int parWidth) {
+      if(prvLineNameLabelWidth != parWidth) {
+        prvLineNameLabelWidth = parWidth;
         prvComputeInternalSizes();
       }
       Refresh();
     }
     /// <summary> Setting width of a level </summary>
-    public void pubSetLevelWigth(int parWigth) {
-      if(prvLevelWigth != parWigth) {
-        prvLevelWigth = parWigth;
+    public void pubSetLevelWidth(int parWidth) {
+      if(prvLevelWidth != parWidth) {
+        prvLevelWidth = parWidth;
         prvComputeInternalSizes();
       }
       Refresh();
@@ -445,13 +445,13 @@ namespace VuMeterLibrary
 
         prvLineNameLabel.Location = new Point(curRight, childTop);
         prvLineNameTextBox.Location = new Point(curRight, childTop);
-        prvLineNameLabel.Size = new Size(prvLineNameLabelWigth, childHeight);
-        prvLineNameTextBox.Size = new Size(prvLineNameLabelWigth - 5, childHeight);
+        prvLineNameLabel.Size = new Size(prvLineNameLabelWidth, childHeight);
+        prvLineNameTextBox.Size = new Size(prvLineNameLabelWidth - 5, childHeight);
         curRight += prvLineNameLabel.Size.Width;
         childRight += prvLineNameLabel.Size.Width;
 
         prvLevelLabel.Location = new Point(curRight, childTop);
-        prvLevelLabel.Size = new Size(prvLevelWigth, childHeight);
+        prvLevelLabel.Size = new Size(prvLevelWidth, childHeight);
         curRight += prvLevelLabel.Size.Width;
         childRight += prvLevelLabel.Size.Width;
         // The bar is tall enough to hold its top margin and the trigger-level text.
