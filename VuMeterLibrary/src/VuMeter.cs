@@ -498,7 +498,7 @@ namespace VuMeterLibrary
       if(forbidden_symbols.IndexOf(e.KeyChar) >= 0) {
         e.Handled = true;
       }
-      else if(e.KeyChar == 13 && prvLineNameTextBox.Text.Trim().Length > 0) {
+      else if(e.KeyChar == (char)Keys.Enter && prvLineNameTextBox.Text.Trim().Length > 0) {
         prvLineNameLabel.Visible = true;
         prvLineNameTextBox.Visible = false;
 
@@ -511,7 +511,7 @@ namespace VuMeterLibrary
           prvLineName = prvLineNameTextBox.Text;
         }
       } 
-      else if(e.KeyChar == 27) {
+      else if(e.KeyChar == (char)Keys.Escape) {
         prvLineNameLabel.Visible = true;
         prvLineNameTextBox.Visible = false;
       }
