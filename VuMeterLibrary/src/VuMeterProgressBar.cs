@@ -7,7 +7,7 @@ namespace VuMeterLibrary
 {
     using Microsoft.VisualBasic;
     /// <summary>
-    /// A correclty draw prgoress bar
+    /// A correctly drawn progress bar
     /// </summary>
     public class VuMeterProgressBar : Control
     {
@@ -559,7 +559,7 @@ namespace VuMeterLibrary
                 PointF[] lvPoints = new PointF[] {
                     new PointF(lvSlider.Left, lvSlider.Top),
                     new PointF(lvSlider.Right, lvSlider.Top),
-                    new PointF(((lvSlider.Left + lvSlider.Right) / 2), (float)lvSlider.Bottom)};
+                    new PointF(((lvSlider.Left + lvSlider.Right) / 2), lvSlider.Bottom)};
                 lvGraphics.FillPolygon(prvTriggerPointBrush, lvPoints, FillMode.Winding);
                 // The value label appears only while the marker is being dragged.
                 if (prvLeftButtonDown && prvEnableTriggerLevelText)
