@@ -78,10 +78,10 @@ public class LoggerPluginTests : IDisposable
 			later = keeper.ExtractConfig();
 		}
 		Assert.NotEqual(first.lines[0][0].level, later.lines[0][0].level);
-		Assert.False(later.IsSignificantlyChangedSince(ref first));
+		Assert.False(later.IsSignificantlyChangedSince(first));
 
 		keeper.UpdateConfigParameter("Line03", "Mode", "vox");
-		Assert.True(keeper.ExtractConfig().IsSignificantlyChangedSince(ref later));
+		Assert.True(keeper.ExtractConfig().IsSignificantlyChangedSince(later));
 	}
 
 	[Fact]

@@ -101,10 +101,10 @@ namespace LoggerPlugin {
 			
 			// A significant change rebuilds the whole control. Otherwise only the live per-line
 			// values are pushed.
-			if (control == null || s.IsSignificantlyChangedSince(ref oldconfig)) {
+			if (s.IsSignificantlyChangedSince(oldconfig)) {
 				oldconfig = s;
 				ResetControl(s);
-			} else if (control != null) {
+			} else {
 				RefreshLines(s);
 			}
 			

@@ -32,7 +32,7 @@ public class LoggerConfigKeeper
 		/// True when the control must be rebuilt: other channels or lines, scale, or a line's
 		/// name, mode, modes, trigger level or path. Levels and recording lamps are not significant.
 		/// </summary>
-		public bool IsSignificantlyChangedSince(ref ConfigSnapshot old) {
+		public bool IsSignificantlyChangedSince(ConfigSnapshot old) {
 			if (old == null || old.lines.Length != lines.Length || old.minLevel != minLevel || old.levelRange != levelRange
 				|| old.greenLevel != greenLevel || old.yellowLevel != yellowLevel || old.levelPrecision != levelPrecision)
 				return true;
