@@ -515,8 +515,6 @@ namespace LoggerPlugin {
 		/// </summary>
 		object control_lock = new Object();
 
-		int reloadskip = 0;
-
 		MenuItem mnuSettings = null;
 		MenuItem mnuViewLines = null;
 		MenuItem mnuViewStatus = null;
