@@ -73,7 +73,7 @@ namespace LoggerPlugin {
 		}
 		#endregion
 
-		#region IConfigNotificator
+		#region IPlugin: connections and version
 		// since we are connecting to channel by symbolic name - it always returns valid connection
 		// but no guarantee it is similar to what we expect
 		public bool NeedThisConnection(string conn_name) {
@@ -179,7 +179,7 @@ namespace LoggerPlugin {
 			control.SetHardwareVersion(si.hardwareVer);
 		}
 		
-		#region IConfigPluginControl
+		#region IConfigNotificator, IConfigPluginControl, ILoggerPluginControl
 			public void pubNewConfigurationEvent(ConfigurationEventArgs locEvent) { }
 			public void pubNewSettingsEvent() { }
 	
@@ -194,7 +194,7 @@ namespace LoggerPlugin {
 			}
 		#endregion
 
-		#region IReflectionEvent
+		#region ILoggerPluginControl, IReflectionEvent
 			public void pubSetReflectionControlInterface(LoggerPluginTypes.IReflectionControl reflectionControl) {
 				configkeeper.SetLineReflection(reflectionControl);
 			}
@@ -379,7 +379,7 @@ namespace LoggerPlugin {
 			}
 		#endregion
 		
-		#region config -> ctrl event handlers
+		#region ctrl -> config event handlers
 		void Control_LineNameChanged(object sender, int ch, int line, int gnum, string value) {
 			Trace.WriteLine("namechanged: " + ch.ToString() + " " + line.ToString() + " " + value);
 
