@@ -17,12 +17,9 @@ namespace VuMeterLibrary
         public TriggerLevelHandler pubTriggerLevelHandler = null;
         private Brush prvTriggerPointBrush = new SolidBrush(Color.White);
         /// <summary>
-        /// Static, so the text brush, pen and points are shared by every instance. The marker brush
-        /// is per instance.
+        /// Static, so the text brush is shared by every instance. The marker brush is per instance.
         /// </summary>
         private static Brush prvTriggerTextBrush = new SolidBrush(Color.Black);
-        private static Pen prvTriggerPen = new Pen(Color.Blue, 2);
-        private static Point[] prvTriggerPoints = new Point[3];
         private Brush prvFirstBrushColored, prvSecondBrushColored, prvThirdBrushColored,
             prvFirstBrushGray, prvSecondBrushGray, prvThirdBrushGray;
         private Color prvFirstBrushColor, prvSecondBrushColor, prvThirdBrushColor,
