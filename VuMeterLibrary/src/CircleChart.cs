@@ -1,7 +1,6 @@
 using System.Drawing;
 using System.Windows.Forms;
 using System.ComponentModel;
-#pragma warning disable 618
 
 namespace VuMeterLibrary
 {
