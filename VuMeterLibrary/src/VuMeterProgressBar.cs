@@ -7,7 +7,7 @@ namespace VuMeterLibrary
 {
     using Microsoft.VisualBasic;
     /// <summary>
-    /// A correclty draw prgoress bar
+    /// A correctly drawn progress bar
     /// </summary>
     public class VuMeterProgressBar : Control
     {
@@ -17,12 +17,9 @@ namespace VuMeterLibrary
         public TriggerLevelHandler pubTriggerLevelHandler = null;
         private Brush prvTriggerPointBrush = new SolidBrush(Color.White);
         /// <summary>
-        /// Static, so the text brush, pen and points are shared by every instance. The marker brush
-        /// is per instance.
+        /// Static, so the text brush is shared by every instance. The marker brush is per instance.
         /// </summary>
         private static Brush prvTriggerTextBrush = new SolidBrush(Color.Black);
-        private static Pen prvTriggerPen = new Pen(Color.Blue, 2);
-        private static Point[] prvTriggerPoints = new Point[3];
         private Brush prvFirstBrushColored, prvSecondBrushColored, prvThirdBrushColored,
             prvFirstBrushGray, prvSecondBrushGray, prvThirdBrushGray;
         private Color prvFirstBrushColor, prvSecondBrushColor, prvThirdBrushColor,
@@ -258,7 +255,7 @@ namespace VuMeterLibrary
                 {
                     // The rectangle must be computed before prvValue is overwritten, because it
                     // spans from the old level (prvValue) to the new one (parValue).
-                    lvRectangle = prvComputeVuLevelChagingRectanle(parValue);
+                    lvRectangle = prvComputeVuLevelChangingRectangle(parValue);
                     prvValue = parValue;
                     Invalidate(lvRectangle);
                 }
@@ -453,7 +450,7 @@ namespace VuMeterLibrary
         /// <returns>
         /// The surrounding rectangle 
         /// </returns>
-        protected Rectangle prvComputeVuLevelChagingRectanle(float parValue)
+        protected Rectangle prvComputeVuLevelChangingRectangle(float parValue)
         {
             int lvPos2 = (int)prvComputeDBmPosF(parValue);
             int lvPos1 = (int)prvComputeDBmPosF(prvValue);
@@ -559,7 +556,7 @@ namespace VuMeterLibrary
                 PointF[] lvPoints = new PointF[] {
                     new PointF(lvSlider.Left, lvSlider.Top),
                     new PointF(lvSlider.Right, lvSlider.Top),
-                    new PointF(((lvSlider.Left + lvSlider.Right) / 2), (float)lvSlider.Bottom)};
+                    new PointF(((lvSlider.Left + lvSlider.Right) / 2), lvSlider.Bottom)};
                 lvGraphics.FillPolygon(prvTriggerPointBrush, lvPoints, FillMode.Winding);
                 // The value label appears only while the marker is being dragged.
                 if (prvLeftButtonDown && prvEnableTriggerLevelText)
@@ -722,7 +719,7 @@ namespace VuMeterLibrary
         /// <param name="e">
         /// A <see cref="MouseEventArgs"/>
         /// </param>
-        private void LoggerProgressBar_MouseDown(object sender, MouseEventArgs e)
+        private void VuMeterProgressBar_MouseDown(object sender, MouseEventArgs e)
         {
             PointF lvPoint;
             RectangleF lvSlider;
@@ -762,7 +759,7 @@ namespace VuMeterLibrary
         /// <param name="e">
         /// A <see cref="MouseEventArgs"/>
         /// </param>
-        private void LoggerProgressBar_MouseUp(object sender, MouseEventArgs e)
+        private void VuMeterProgressBar_MouseUp(object sender, MouseEventArgs e)
         {
             // The level is reported once, on release, not on every move.
             if (prvLeftButtonDown)
@@ -785,7 +782,7 @@ namespace VuMeterLibrary
         /// <param name="e">
         /// A <see cref="MouseEventArgs"/>
         /// </param>
-        private void LoggerProgressBar_MouseMove(object sender, MouseEventArgs e)
+        private void VuMeterProgressBar_MouseMove(object sender, MouseEventArgs e)
         {
             PointF lvPoint;
             if (prvEnableTriggerLevel)
@@ -846,7 +843,7 @@ namespace VuMeterLibrary
         /// <param name="e">
         /// A <see cref="EventArgs"/>
         /// </param>
-        private void LoggerProgressBar_Click(object sender, EventArgs e)
+        private void VuMeterProgressBar_Click(object sender, EventArgs e)
         {
             RectangleF lvSlider = prvComputeBigSliderRect();
             // Clicks on the marker column are treated as part of dragging and do not open the
@@ -898,9 +895,9 @@ namespace VuMeterLibrary
         private void InitializeComponent()
         {
             this.DoubleBuffered = true;
-            this.MouseUp += new MouseEventHandler(LoggerProgressBar_MouseUp);
-            this.MouseMove += new MouseEventHandler(LoggerProgressBar_MouseMove);
-            this.MouseDown += new MouseEventHandler(LoggerProgressBar_MouseDown);
+            this.MouseUp += new MouseEventHandler(VuMeterProgressBar_MouseUp);
+            this.MouseMove += new MouseEventHandler(VuMeterProgressBar_MouseMove);
+            this.MouseDown += new MouseEventHandler(VuMeterProgressBar_MouseDown);
         }
     }
 }
