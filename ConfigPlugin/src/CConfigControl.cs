@@ -353,7 +353,7 @@ namespace ConfigPlugin
           this.prvWELLAVEXPictureBox.Size = new System.Drawing.Size(112, 96);
           this.prvWELLAVEXPictureBox.TabIndex = 3;
           this.prvWELLAVEXPictureBox.TabStop = false;
-          this.prvWELLAVEXPictureBox.Click += new System.EventHandler(this.prvWELLAVEXPictureBox_DoubleClick);
+          this.prvWELLAVEXPictureBox.Click += new System.EventHandler(this.prvWELLAVEXPictureBox_Click);
           // 
           // CConfigControl
           // 
@@ -504,12 +504,12 @@ namespace ConfigPlugin
       }
 
       /// <summary>
-      /// This handler is wired to Click, not DoubleClick. Each click switches full mode, which also
+      /// Each click switches full mode, which also
       /// shows "private" parameters. The steps after it rebuild the tables, rows and combo box in
       /// that order, because filling needs the tables and the combo box needs the section flags.
       /// The current section is shown again last.
       /// </summary>
-      private void prvWELLAVEXPictureBox_DoubleClick(object sender, System.EventArgs e)
+      private void prvWELLAVEXPictureBox_Click(object sender, System.EventArgs e)
       {
           prvFullMode = !prvFullMode;
 
