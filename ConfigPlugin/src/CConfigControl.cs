@@ -1207,15 +1207,15 @@ namespace ConfigPlugin
              )
           {
               pubConfigurationID = locEvent.pubNewConfigurationID;
-              prvUpdateValue1(locEvent.parChangedParameters);
+              prvUpdateSavedValues(locEvent.parChangedParameters);
           }
       }
 
       /// <summary>
-      /// Applies values pushed from outside. pubSetParameterValue1 also sets the old value, so
+      /// Applies values pushed from outside. pubSetSavedParameterValue also sets the old value, so
       /// these values do not count as unsaved edits and do not run dependencies.
       /// </summary>
-      private void prvUpdateValue1(System.Collections.ArrayList locNewValueArray)
+      private void prvUpdateSavedValues(System.Collections.ArrayList locNewValueArray)
       {
           // 1. Огрести все кроме parameter_Value
           // 2. Использовать prvSetParameterValue
@@ -1225,7 +1225,7 @@ namespace ConfigPlugin
               ConfigPluginTypes.Parameter_Value parameter_value = obj as ConfigPluginTypes.Parameter_Value;
               if (parameter_value != null)
               {
-                  pubSetParameterValue1(parameter_value);
+                  pubSetSavedParameterValue(parameter_value);
 
                   // parameter_value.pubParameterCount is a host index. Adding 1 turns it into the
                   // slot in pubParameter_Info.
@@ -1789,14 +1789,14 @@ namespace ConfigPlugin
           return true;
       }
 
-      public bool pubSetParameterValue1(
+      public bool pubSetSavedParameterValue(
           ConfigPluginTypes.Parameter_Value parParameter_Value)
       {
           int sectionIndex = parParameter_Value.pubSectionCount;
           int parameterIndex = parParameter_Value.pubParameterCount;
           string value = parParameter_Value.pubParameterValue;
 
-          return pubSetParameterValue1(
+          return pubSetSavedParameterValue(
                  parParameter_Value.pubSectionCount,
                  parParameter_Value.pubParameterCount,
                  parParameter_Value.pubParameterValue);
@@ -1808,7 +1808,7 @@ namespace ConfigPlugin
       /// Used for values that are already stored elsewhere. It sets both value and old value, so
       /// Save stays off and no dependencies run.
       /// </summary>
-      public bool pubSetParameterValue1(int parSectionCount,
+      public bool pubSetSavedParameterValue(int parSectionCount,
           int parParameterCount, string parValue)
       {
           int actualParameterCount = parParameterCount + 1;
