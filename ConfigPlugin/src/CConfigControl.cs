@@ -1702,10 +1702,6 @@ namespace ConfigPlugin
       public bool pubSetParameterDefault(
           ConfigPluginTypes.Parameter_Value parParameter_Value)
       {
-          int sectionIndex = parParameter_Value.pubSectionCount;
-          int parameterIndex = parParameter_Value.pubParameterCount;
-          string value = parParameter_Value.pubParameterValue;
-
           return pubSetParameterDefault(
                  parParameter_Value.pubSectionCount,
                  parParameter_Value.pubParameterCount,
@@ -1715,10 +1711,6 @@ namespace ConfigPlugin
       public bool pubSetParameterValue(
           ConfigPluginTypes.Parameter_Value parParameter_Value, bool parEraseOldValue)
       {
-          int sectionIndex = parParameter_Value.pubSectionCount;
-          int parameterIndex = parParameter_Value.pubParameterCount;
-          string value = parParameter_Value.pubParameterValue;
-
           return pubSetParameterValue(
                  parParameter_Value.pubSectionCount,
                  parParameter_Value.pubParameterCount,
@@ -1792,10 +1784,6 @@ namespace ConfigPlugin
       public bool pubSetSavedParameterValue(
           ConfigPluginTypes.Parameter_Value parParameter_Value)
       {
-          int sectionIndex = parParameter_Value.pubSectionCount;
-          int parameterIndex = parParameter_Value.pubParameterCount;
-          string value = parParameter_Value.pubParameterValue;
-
           return pubSetSavedParameterValue(
                  parParameter_Value.pubSectionCount,
                  parParameter_Value.pubParameterCount,
