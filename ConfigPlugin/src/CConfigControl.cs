@@ -1969,7 +1969,7 @@ namespace ConfigPlugin
                                                                       fullParameterInfo.pubParameterPossibleValueAlias
                                                                                  );
                       prvPropertiesDescriptor.Add(enumPropertyDescriptor);
-                      curDescr = (BaseParameterDescriptor)enumPropertyDescriptor;
+                      curDescr = enumPropertyDescriptor;
                   }
                   else
                       if (fullParameterInfo.pubParameterType == "folder_string")
@@ -1979,7 +1979,7 @@ namespace ConfigPlugin
                                                fullParameterInfo.pubParameterAlias);
                           prvPropertiesDescriptor.Add(stringPropertyDescriptor);
 
-                          curDescr = (BaseParameterDescriptor)stringPropertyDescriptor;
+                          curDescr = stringPropertyDescriptor;
                           curDescr.pubDisabledChars =
                                                         fullParameterInfo.pubDisabledChars;
                           curDescr.pubMaxLength = fullParameterInfo.pubMaxLength;
@@ -1991,7 +1991,7 @@ namespace ConfigPlugin
                                         new FileNameParameterDescriptor(fullParameterInfo.pubParameterAlias);
                               prvPropertiesDescriptor.Add(stringPropertyDescriptor);
 
-                              curDescr = (BaseParameterDescriptor)stringPropertyDescriptor;
+                              curDescr = stringPropertyDescriptor;
                               curDescr.pubDisabledChars = fullParameterInfo.pubDisabledChars;
                               curDescr.pubMaxLength = fullParameterInfo.pubMaxLength;
                           }
@@ -2001,7 +2001,7 @@ namespace ConfigPlugin
                                   ListParameterDescriptor stringPropertyDescriptor =
                                             new ListParameterDescriptor(fullParameterInfo.pubParameterAlias);
                                   prvPropertiesDescriptor.Add(stringPropertyDescriptor);
-                                  curDescr = (BaseParameterDescriptor)stringPropertyDescriptor;
+                                  curDescr = stringPropertyDescriptor;
                                   curDescr.pubDisabledChars =
                                                                 fullParameterInfo.pubDisabledChars;
                                   curDescr.pubMaxLength =
@@ -2021,7 +2021,7 @@ namespace ConfigPlugin
                                                                          true
                                                                                    );
                                       prvPropertiesDescriptor.Add(intParameterDescriptor);
-                                      curDescr = (BaseParameterDescriptor)intParameterDescriptor;
+                                      curDescr = intParameterDescriptor;
                                   }
                                   else
                                       if (fullParameterInfo.pubParameterType == "int")
@@ -2035,7 +2035,7 @@ namespace ConfigPlugin
                                                                 fullParameterInfo.pubParameterMinimum,
                                                                 false);
                                           prvPropertiesDescriptor.Add(intParameterDescriptor);
-                                          curDescr = (BaseParameterDescriptor)intParameterDescriptor;
+                                          curDescr = intParameterDescriptor;
                                       }
                                       else
                                           if (fullParameterInfo.pubParameterType == "hex")
@@ -2049,7 +2049,7 @@ namespace ConfigPlugin
                                                                    fullParameterInfo.pubParameterMinimum,
                                                                    true);
                                               prvPropertiesDescriptor.Add(intParameterDescriptor);
-                                              curDescr = (BaseParameterDescriptor)intParameterDescriptor;
+                                              curDescr = intParameterDescriptor;
                                           }
                                           else
                                               if (fullParameterInfo.pubParameterType == "hex8")
@@ -2064,7 +2064,7 @@ namespace ConfigPlugin
                                                                 true
                                                 );
                                                   prvPropertiesDescriptor.Add(intParameterDescriptor);
-                                                  curDescr = (BaseParameterDescriptor)intParameterDescriptor;
+                                                  curDescr = intParameterDescriptor;
                                               }
                                               else
                                                   if (fullParameterInfo.pubParameterType == "float")
@@ -2078,7 +2078,7 @@ namespace ConfigPlugin
                                                              fullParameterInfo.pubParameterMinimum,
                                                              fullParameterInfo.pubParameterPrecision);
                                                       prvPropertiesDescriptor.Add(floatParameterDescriptor);
-                                                      curDescr = (BaseParameterDescriptor)floatParameterDescriptor;
+                                                      curDescr = floatParameterDescriptor;
                                                   }
                                                   else
                                                       if (fullParameterInfo.pubParameterType == "float_dbm")
@@ -2093,7 +2093,7 @@ namespace ConfigPlugin
                                                                   fullParameterInfo.pubParameterPrecision,
                                                                   false);
                                                           prvPropertiesDescriptor.Add(floatParameterDescriptor);
-                                                          curDescr = (BaseParameterDescriptor)floatParameterDescriptor;
+                                                          curDescr = floatParameterDescriptor;
                                                       }
                                                       else
                                                           if (fullParameterInfo.pubParameterType == "float_dbm_yes_no")
@@ -2108,7 +2108,7 @@ namespace ConfigPlugin
                                                                       fullParameterInfo.pubParameterPrecision,
                                                                       true);
                                                               prvPropertiesDescriptor.Add(floatParameterDescriptor);
-                                                              curDescr = (BaseParameterDescriptor)floatParameterDescriptor;
+                                                              curDescr = floatParameterDescriptor;
                                                           }
                                                           else
                                                               if (fullParameterInfo.pubParameterType == "hm_time")
@@ -2120,7 +2120,7 @@ namespace ConfigPlugin
                                                                               fullParameterInfo.pubParameterDefaultValue,
                                                                               "HH:mm", true);
                                                                   prvPropertiesDescriptor.Add(hmTimeDescriptor);
-                                                                  curDescr = (BaseParameterDescriptor)hmTimeDescriptor;
+                                                                  curDescr = hmTimeDescriptor;
                                                               }
                                                               else
                                                               {
@@ -2128,7 +2128,7 @@ namespace ConfigPlugin
                                                                             new StringParameterDescriptor(
                                                                               fullParameterInfo.pubParameterAlias);
                                                                   prvPropertiesDescriptor.Add(stringPropertyDescriptor);
-                                                                  curDescr = (BaseParameterDescriptor)stringPropertyDescriptor;
+                                                                  curDescr = stringPropertyDescriptor;
                                                                   if (fullParameterInfo.pubParameterType == "string")
                                                                   {
                                                                       curDescr.pubDisabledChars =
@@ -2148,7 +2148,7 @@ namespace ConfigPlugin
                   // Common fields are set after the type-specific descriptor is made.
                   // pubFixAttributeArray comes after the descriptions and category, presumably so
                   // they are included in the attributes it builds.
-                  curDescr.pubBaseForm = (CConfigControl)this;
+                  curDescr.pubBaseForm = this;
                   curDescr.pubParamValue = fullParameterInfo .pubParameterValue ;
                   curDescr.pubParamDesc = fullParameterInfo.pubParameterComment;
                   curDescr.pubCategName = fullParameterInfo.pubParameterCategory;
