@@ -380,7 +380,7 @@ namespace ConfigPlugin
       /// </summary>
       private void prvMIPropertyGridSettings_Click(object sender, System.EventArgs e)
       {
-          SummaryTableConfigForm prvPropertyGridPropertyForm =
+          SummaryTableConfigForm propertyGridConfigForm =
                          new SummaryTableConfigForm(
                               prvConfigControlSettings,
                               prvFullSectionInfo,
@@ -389,8 +389,8 @@ namespace ConfigPlugin
                               false,
                               "Configuration");
 
-          prvPropertyGridPropertyForm.ShowDialog();
-          prvPropertyGridPropertyForm.Dispose();
+          propertyGridConfigForm.ShowDialog();
+          propertyGridConfigForm.Dispose();
 
           prvSetCurrentSectionInThePropertyGrid();
       }
@@ -597,15 +597,15 @@ namespace ConfigPlugin
       {
           // Opens the visibility dialog in summary-table mode (the true argument). The tables are
           // then rebuilt, because enabled columns and sections change the grid layout.
-          SummaryTableConfigForm prvSummaryTableConfigForm =
+          SummaryTableConfigForm summaryTableConfigForm =
                             new SummaryTableConfigForm(prvConfigControlSettings,
                                                        prvFullSectionInfo,
                                                        prvSectionNumber,
                                                        prvFullMode,
                                                        true,
                                                        "Summary Table");
-          prvSummaryTableConfigForm.ShowDialog();
-          prvSummaryTableConfigForm.Dispose();
+          summaryTableConfigForm.ShowDialog();
+          summaryTableConfigForm.Dispose();
           prvResetSummaryTable();
           prvCreateSummaryDataTables();
           prvFillSummaryDataTables();
@@ -1102,8 +1102,8 @@ namespace ConfigPlugin
               { break; }
           if (i < columnCount)
           {
-              int sectionIndexableNumberNumber = fullSectionInfo.pubIndexableSectionCount;
-              DataRow dataRow = dataTable.Rows[sectionIndexableNumberNumber];
+              int rowIndex = fullSectionInfo.pubIndexableSectionCount;
+              DataRow dataRow = dataTable.Rows[rowIndex];
               dataRow[i] = fullParameterInfo.pubParameterValue;
           } // else parameterAlias not found
       }
