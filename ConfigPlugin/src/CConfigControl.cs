@@ -2247,9 +2247,7 @@ namespace ConfigPlugin
 
       public AttributeCollection GetAttributes()
       {
-          AttributeCollection attributesCollection =
-                              TypeDescriptor.GetAttributes(this, true);
-          return attributesCollection;
+          return TypeDescriptor.GetAttributes(this, true);
       }
 
       public string GetComponentName()
