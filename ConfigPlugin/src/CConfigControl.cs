@@ -1164,7 +1164,6 @@ namespace ConfigPlugin
               for (int i = 0; i < prvSectionNumber; ++i)
               {
                   FullSectionInfo fullSectionInfo = prvFullSectionInfo[i];
-                  String sectionName = fullSectionInfo.pubSectionName;
                   int numberOfParameters = fullSectionInfo.pubParameter_Info.Length;
 
                   for (int j = 0; j < numberOfParameters; ++j)
