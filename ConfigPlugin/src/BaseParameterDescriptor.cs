@@ -190,7 +190,7 @@ namespace ConfigPlugin
 			if(lcStrValue.Length>pubMaxLength)
 			{
 				string lcErrorMessage=String.Format("Too long string, maximum length = {0}", pubMaxLength);
-				DialogResult result = MessageBox.Show(pubBaseForm, lcErrorMessage, "Too long string",
+				MessageBox.Show(pubBaseForm, lcErrorMessage, "Too long string",
 					MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1, MessageBoxOptions.RightAlign);
 				return;
 			}
@@ -201,7 +201,7 @@ namespace ConfigPlugin
 				if(lcStrValue.IndexOf(pubDisabledChars[i])!=-1)
 				{
                     string lcErrorMessage=String.Format("Wrong character = {0}", pubDisabledChars[i]);
-					DialogResult result = MessageBox.Show(pubBaseForm, lcErrorMessage, "Wrong character",
+					MessageBox.Show(pubBaseForm, lcErrorMessage, "Wrong character",
 						MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1, MessageBoxOptions.RightAlign);
 					return;
 				}
@@ -212,7 +212,7 @@ namespace ConfigPlugin
 			if(pubReal)
 			{
 				//Вызов обработчика события изменения значения в форме.
-				bool lcIsSetNewValueIntoStructures=pubOnChangeValue(pubSectnCount, pubParamCount, pubParamValue, false);
+				pubOnChangeValue(pubSectnCount, pubParamCount, pubParamValue, false);
 			}
 		}
 		#endregion public methods

@@ -143,9 +143,8 @@ namespace ConfigPlugin
 					//Вызов обработчика события изменения значения в форме.
 					if(pubReal)
 					{
-						bool lcIsSetNewValueIntoStructures;
 						// The host receives the formatted string, not the raw float.
-						lcIsSetNewValueIntoStructures=pubOnChangeValue(pubSectnCount, pubParamCount, prvCurrentValue.ToString(this.pubFormat, CConfigControl.pubNumberFormatInfo), false);
+						pubOnChangeValue(pubSectnCount, pubParamCount, prvCurrentValue.ToString(this.pubFormat, CConfigControl.pubNumberFormatInfo), false);
 					}
 				}
 			}
@@ -158,8 +157,7 @@ namespace ConfigPlugin
 					//Вызов обработчика события изменения значения в форме.
 					if(pubReal)
 					{
-						bool lcIsSetNewValueIntoStructures;
-						lcIsSetNewValueIntoStructures=pubOnChangeValue(pubSectnCount, pubParamCount, pubDisableString, false);
+						pubOnChangeValue(pubSectnCount, pubParamCount, pubDisableString, false);
 					}
 				}
 			}

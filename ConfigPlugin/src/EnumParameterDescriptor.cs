@@ -134,10 +134,9 @@ namespace ConfigPlugin
 				//Вызов обработчика события изменения значения в форме.
 				if(pubReal)
 				{
-					bool lcIsSetNewValueIntoStructures;
 					// The host receives the original raw string of the choice, not its display
 					// alias.
-					lcIsSetNewValueIntoStructures=pubOnChangeValue(pubSectnCount, pubParamCount, (string)prvPossibleValues[prvCurrentValue], false);
+					pubOnChangeValue(pubSectnCount, pubParamCount, (string)prvPossibleValues[prvCurrentValue], false);
 				}
 			}
 		}

@@ -573,8 +573,7 @@ namespace ConfigPlugin
 			{
 				// Only real parameters report back. The value is sent already formatted with the
 				// parameter's precision.
-				bool parResult = 
-					pubOnChangeValue(pubSectnCount, pubParamCount,
+				pubOnChangeValue(pubSectnCount, pubParamCount,
 					prvCurrentValue.ToString(pubFormat, CConfigControl.pubNumberFormatInfo), false);
 			}
 		}
@@ -733,8 +732,7 @@ namespace ConfigPlugin
 					//Send signal to create core 32 uint parameter if this is real parameter
 					if (pubReal)
 					{
-						bool parResult = 
-							pubOnChangeValue(pubSectnCount, pubParamCount, prvCurrentValue, false);
+						pubOnChangeValue(pubSectnCount, pubParamCount, prvCurrentValue, false);
 					}
 				}
 			}
@@ -750,8 +748,7 @@ namespace ConfigPlugin
 					//Send signal to create core 32 uint parameter if this is real parameter
 					if (pubReal)
 					{
-						bool parResult = 
-							pubOnChangeValue(pubSectnCount, pubParamCount, pubDisableString, false);
+						pubOnChangeValue(pubSectnCount, pubParamCount, pubDisableString, false);
 					}
 				}			
 			}		
@@ -1000,13 +997,11 @@ namespace ConfigPlugin
 				{
 					// Hex values are reported in lowercase, while GetValue shows them in
 					// uppercase.
-					bool parResult = 
-						pubOnChangeValue(pubSectnCount, pubParamCount, prvCurrentValue.ToString("x"), false);
+					pubOnChangeValue(pubSectnCount, pubParamCount, prvCurrentValue.ToString("x"), false);
 				}
 				else
 				{
-					bool parResult = 
-						pubOnChangeValue(pubSectnCount, pubParamCount, prvCurrentValue.ToString(), false);
+					pubOnChangeValue(pubSectnCount, pubParamCount, prvCurrentValue.ToString(), false);
 				}
 			}
 		}
@@ -1089,7 +1084,7 @@ namespace ConfigPlugin
 				string parShowMessage = string.Format(
 					"Too long string, maximum length = {0}",
 					pubMaxLength);
-				DialogResult parResult = MessageBox.Show(pubBaseForm,
+				MessageBox.Show(pubBaseForm,
 					parShowMessage, "Too long string", 
 					MessageBoxButtons.OK, MessageBoxIcon.Error,
 					MessageBoxDefaultButton.Button1,
@@ -1106,7 +1101,7 @@ namespace ConfigPlugin
 						string parShowMessage = string.Format(
 							"Wrong character = {0}",
 							pubDisabledChars[i]);
-						DialogResult parResult = System.Windows.Forms.MessageBox.Show(pubBaseForm,
+						System.Windows.Forms.MessageBox.Show(pubBaseForm,
 							parShowMessage, "Wrong character", 
 							MessageBoxButtons.OK, MessageBoxIcon.Error,
 							MessageBoxDefaultButton.Button1,
@@ -1127,8 +1122,7 @@ namespace ConfigPlugin
 				//Send signal to create core uint parameter if this is real parameter
 				if (pubReal)
 				{
-					bool parResult = 
-						pubOnChangeValue(pubSectnCount, pubParamCount, pubParamValue, false);
+					pubOnChangeValue(pubSectnCount, pubParamCount, pubParamValue, false);
 				}
 			}
 		}
@@ -1385,8 +1379,7 @@ namespace ConfigPlugin
 					//Send signal to create core 32 uint parameter if this is real parameter
 					if (pubReal)
 					{
-						bool parResult = 
-							pubOnChangeValue(pubSectnCount, pubParamCount, prvCurrentValue, false);
+						pubOnChangeValue(pubSectnCount, pubParamCount, prvCurrentValue, false);
 					}
 				}
 			}
@@ -1403,8 +1396,7 @@ namespace ConfigPlugin
 					//Send signal to create core 32 uint parameter if this is real parameter
 					if (pubReal)
 					{
-						bool parResult = 
-							pubOnChangeValue(pubSectnCount, pubParamCount, pubDisableString, false);
+						pubOnChangeValue(pubSectnCount, pubParamCount, pubDisableString, false);
 					}
 				}			
 			}
