@@ -25,7 +25,7 @@ namespace ConfigPlugin
 
 		public string pubDID
 		{
-			get{return prvTextBox.Text.ToString();}
+			get{return prvTextBox.Text;}
 		}
 
 		/// <summary>

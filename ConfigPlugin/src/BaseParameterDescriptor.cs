@@ -123,8 +123,7 @@ namespace ConfigPlugin
 		{
 			get
 			{
-				Type lcRetVal=typeof(String);
-				return lcRetVal;
+				return typeof(String);
 			}
 		}
 

@@ -49,7 +49,7 @@ namespace ConfigPlugin
 			if(prvDisable) return "off";
 			// Picker text follows the custom format, so the returned string matches the configured
 			// format.
-			prvDateTimeString=this.prvDateTimePicker.Text.ToString();
+			prvDateTimeString=this.prvDateTimePicker.Text;
 			return prvDateTimeString;
 		}
 

@@ -31,7 +31,7 @@ namespace ConfigPlugin
 			
 			// Parses hex or decimal text, as InitializeComponent does; a value outside Minimum and
 			// Maximum makes the NumericUpDown throw.
-			prvNumericUpDown.Value=(decimal)int.Parse(parCurrentValue, prvIsHexadecimal ? NumberStyles.HexNumber : NumberStyles.Integer);
+			prvNumericUpDown.Value=int.Parse(parCurrentValue, prvIsHexadecimal ? NumberStyles.HexNumber : NumberStyles.Integer);
 				if(prvEnableDisable)
 			{
 				prvDisable=parDisable;
