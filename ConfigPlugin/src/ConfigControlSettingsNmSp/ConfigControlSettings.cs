@@ -119,7 +119,7 @@ namespace ConfigControlSettingsNmSp
         /// <summary>
         /// Adds a copy of parParameter when no entry has its name, an empty list included.
         /// </summary>
-        public void pubFindParameter(ParameterSettings parParameter)
+        public void pubAddMissingParameter(ParameterSettings parParameter)
         {
             ParameterSettings locParameter;
             int locIndex;
@@ -143,7 +143,7 @@ namespace ConfigControlSettingsNmSp
         {
             int locIndexAbove = parParameters.Count;
             for (int locIndex = 0; locIndex < locIndexAbove; locIndex++)
-                pubFindParameter((ParameterSettings)parParameters[locIndex]);
+                pubAddMissingParameter((ParameterSettings)parParameters[locIndex]);
         }
 	}
 
@@ -213,7 +213,7 @@ namespace ConfigControlSettingsNmSp
         {
             int locIndexAbove = o.pubSections.Count;
             for (int locIndex = 0; locIndex < locIndexAbove; locIndex++)
-                pubFindSection((SectionSettings)o.pubSections[locIndex]);
+                pubAddMissingSection((SectionSettings)o.pubSections[locIndex]);
         }
 	
         /// <summary>
@@ -221,7 +221,7 @@ namespace ConfigControlSettingsNmSp
         /// then adds the parameters of the given section which don't exist yet.
         /// </summary>
         /// <param name="parSection"></param>
-		public void pubFindSection(SectionSettings parSection)
+		public void pubAddMissingSection(SectionSettings parSection)
 		{
 			SectionSettings locSectionSettings = null;
             int locIndex;
