@@ -298,22 +298,22 @@ namespace ConfigPlugin
             if (!prvILoggerConfig.WasStarted())
                 return;
 
-            string prvConfigurationIDTmp = prvILoggerConfig.GetConfigurationID();
+            string locConfigurationID = prvILoggerConfig.GetConfigurationID();
             if (prvConfigControl != null && prvConfigControl.Visible)
             {
-                if (prvConfigurationIDTmp != prvConfigControl.pubConfigurationID)
+                if (locConfigurationID != prvConfigControl.pubConfigurationID)
                     prvConfigurationEventCount++;
                 else
                     prvConfigurationEventCount = 0;
-                if (prvConfigurationEventCount >= 2 && prvConfigurationID == prvConfigurationIDTmp)
+                if (prvConfigurationEventCount >= 2 && prvConfigurationID == locConfigurationID)
                 {
                     prvConfigControl.pubReloadData();
-                    prvConfigControl.pubConfigurationID = prvConfigurationIDTmp;
-                    Trace.WriteLine("pubCheckConfiguration: " + prvConfigurationIDTmp);
+                    prvConfigControl.pubConfigurationID = locConfigurationID;
+                    Trace.WriteLine("pubCheckConfiguration: " + locConfigurationID);
                 }
                 // The ID from this check is remembered so the next check can confirm the change is
                 // stable.
-                prvConfigurationID = prvConfigurationIDTmp;
+                prvConfigurationID = locConfigurationID;
             }
         }
 
