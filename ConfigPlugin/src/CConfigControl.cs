@@ -1408,7 +1408,7 @@ namespace ConfigPlugin
       /// Chooses the formula by its exact name. Every formula returns null when it has no result,
       /// and a null result leaves the target alone.
       /// </summary>
-      private string prvDependencyFormula(int parSectoinCount,
+      private string prvDependencyFormula(int parSectionCount,
           Dependency_Info parDependency_Info)
       {
           string depFormula = parDependency_Info.pubDependencyFormula;
@@ -1417,19 +1417,19 @@ namespace ConfigPlugin
           if (depFormula == "multiply_p1_by_p2")
           {
               depResult = prvMultiplyP1ByP2(
-                            parSectoinCount,
+                            parSectionCount,
                             parDependency_Info.pubParameterList);
           }
           else
               if (depFormula == "divide_p1_by_p2")
               {
                   depResult = prvDivideP1ByP2(
-                                 parSectoinCount, parDependency_Info.pubParameterList);
+                                 parSectionCount, parDependency_Info.pubParameterList);
               }
               else
                   if (depFormula == "p1_and_p2_to_string")
                   {
-                      depResult = prvP1AndP2ToString(parSectoinCount,
+                      depResult = prvP1AndP2ToString(parSectionCount,
                                      parDependency_Info.pubParameterList,
                                      parDependency_Info.pubConstantStringList);
                   }
@@ -1437,20 +1437,20 @@ namespace ConfigPlugin
                       if (depFormula == "get_value_by_default")
                       {
                           depResult = prvGetValueByDefault(
-                                        parSectoinCount,
+                                        parSectionCount,
                                         parDependency_Info.pubParameterList);
                       }
                       else
                           if (depFormula == "if_str1_equal_than_changeto_str2")
                           {
                               depResult = prvIfStr1EqualParameterValueThanChangeToStr2(
-                                  parSectoinCount,
+                                  parSectionCount,
                                   parDependency_Info.pubParameterList,
                                   parDependency_Info.pubConstantStringList);
                           }
                           else
                           {
-                              depResult = prvUnknownFormula(parSectoinCount,
+                              depResult = prvUnknownFormula(parSectionCount,
                                               parDependency_Info.pubSectionName,
                                               parDependency_Info.pubParameterName);
                           }
@@ -1463,10 +1463,10 @@ namespace ConfigPlugin
       /// the changed one, the range is the indexes from its first entry up to, but not including,
       /// first + pubIndexableSectionNumber. If the target is the changed indexable section, only
       /// the changed instance is used. Otherwise it is the single target section. The formula is
-      /// computed from parSectoinCount's values, and the same result goes to each target.
+      /// computed from parSectionCount's values, and the same result goes to each target.
       /// </summary>
       private System.Collections.ArrayList prvExecuteDependency(
-          int parSectoinCount,
+          int parSectionCount,
           Dependency_Info parDependency_Info
           )
       {
@@ -1475,7 +1475,7 @@ namespace ConfigPlugin
 
           if (
               prvFullSectionInfo[firstSection].pubSectionName.ToLower() !=
-                 prvFullSectionInfo[parSectoinCount].pubSectionName.ToLower()
+                 prvFullSectionInfo[parSectionCount].pubSectionName.ToLower()
               &&
               prvFullSectionInfo[firstSection].pubSectionType == "indexable"
               )
@@ -1486,8 +1486,8 @@ namespace ConfigPlugin
           else
               if (prvFullSectionInfo[firstSection].pubSectionType == "indexable")
               {
-                  firstSection = parSectoinCount;
-                  lastSection = parSectoinCount + 1;
+                  firstSection = parSectionCount;
+                  lastSection = parSectionCount + 1;
               }
               else
               {
@@ -1499,7 +1499,7 @@ namespace ConfigPlugin
           for (; firstSection < lastSection; ++firstSection)
           {
               string depFormulaResult = prvDependencyFormula(
-                                          parSectoinCount,
+                                          parSectionCount,
                                           parDependency_Info);
 
               if (depFormulaResult != null)
@@ -1535,7 +1535,7 @@ namespace ConfigPlugin
       /// formulas below would then throw on access.
       /// </summary>
       private ConfigPluginTypes.Parameter_Info prvGetParameter_Info(
-                    int parSectoinCount,
+                    int parSectionCount,
                     ConfigPluginTypes.Parameter_FullName parParameter_FullName
                     )
        {
@@ -1545,7 +1545,7 @@ namespace ConfigPlugin
                return null ;
 
            if ( prvFullSectionInfo[sectionNumber].pubSectionType == "indexable" )
-              sectionNumber = parSectoinCount ;
+              sectionNumber = parSectionCount ;
 
            int parameterNumber = prvFindParameterByName(
                  prvFullSectionInfo[sectionNumber],
@@ -1560,14 +1560,14 @@ namespace ConfigPlugin
 
 
       #region Dependency Formulas
-      private string prvMultiplyP1ByP2(int parSectoinCount,
+      private string prvMultiplyP1ByP2(int parSectionCount,
                 System.Collections.ArrayList parParameterList)
       {
           ConfigPluginTypes.Parameter_Info parameter_Info1 =
-                   prvGetParameter_Info(parSectoinCount,
+                   prvGetParameter_Info(parSectionCount,
                    (ConfigPluginTypes.Parameter_FullName)parParameterList[0]) ;
           ConfigPluginTypes.Parameter_Info parameter_Info2 =
-                    prvGetParameter_Info(parSectoinCount,
+                    prvGetParameter_Info(parSectionCount,
                     (ConfigPluginTypes.Parameter_FullName)parParameterList[1] ) ;
 
           if (
@@ -1591,11 +1591,11 @@ namespace ConfigPlugin
       }
 
       private string prvGetValueByDefault(
-          int parSectoinCount,
+          int parSectionCount,
           System.Collections.ArrayList parParameterList)
       {
           ConfigPluginTypes.Parameter_Info parameter_Info =
-              prvGetParameter_Info(parSectoinCount,
+              prvGetParameter_Info(parSectionCount,
               (ConfigPluginTypes.Parameter_FullName)parParameterList[0]);
 
           // Returns the operand's value only while it is not set explicitly in the ini file, so a
@@ -1606,14 +1606,14 @@ namespace ConfigPlugin
           return null;
       }
 
-      private string prvDivideP1ByP2(int parSectoinCount,
+      private string prvDivideP1ByP2(int parSectionCount,
                       System.Collections.ArrayList parParameterList)
       {
           ConfigPluginTypes.Parameter_Info parameter_Info1 =
-                    prvGetParameter_Info(parSectoinCount,
+                    prvGetParameter_Info(parSectionCount,
                     (ConfigPluginTypes.Parameter_FullName)parParameterList[0] ) ;
           ConfigPluginTypes.Parameter_Info parameter_Info2 =
-                    prvGetParameter_Info(parSectoinCount,
+                    prvGetParameter_Info(parSectionCount,
                     (ConfigPluginTypes.Parameter_FullName)parParameterList[1] ) ;
 
           if (
@@ -1640,15 +1640,15 @@ namespace ConfigPlugin
       }
 
       private string prvP1AndP2ToString(
-                             int parSectoinCount,
+                             int parSectionCount,
                              System.Collections.ArrayList parParameterList,
                              System.Collections.ArrayList parConstantStringList)
       {
           ConfigPluginTypes.Parameter_Info parameter_Info1 =
-                   prvGetParameter_Info(parSectoinCount,
+                   prvGetParameter_Info(parSectionCount,
                    (ConfigPluginTypes.Parameter_FullName)parParameterList[0] ) ;
           ConfigPluginTypes.Parameter_Info parameter_Info2 =
-                    prvGetParameter_Info(parSectoinCount,
+                    prvGetParameter_Info(parSectionCount,
                     (ConfigPluginTypes.Parameter_FullName)parParameterList[1]);
 
           // The formula expects at least three constant strings. The result is c0 + p1 + c1 + p2 +
@@ -1663,12 +1663,12 @@ namespace ConfigPlugin
 
       // Daylight Savings Time parameter check dependency
       private string prvIfStr1EqualParameterValueThanChangeToStr2(
-                             int parSectoinCount,
+                             int parSectionCount,
                              System.Collections.ArrayList parParameterList,
                              System.Collections.ArrayList parConstantStringList)
       {
           ConfigPluginTypes.Parameter_Info parameter_Info1 =
-                    prvGetParameter_Info(parSectoinCount,
+                    prvGetParameter_Info(parSectionCount,
                     (ConfigPluginTypes.Parameter_FullName)parParameterList[0]);
 
           String str1 = (string)parConstantStringList[0];
@@ -1686,13 +1686,13 @@ namespace ConfigPlugin
       }
 
       private string prvUnknownFormula(
-          int parSectoinCount,
+          int parSectionCount,
           string parSectionName,
           string parParameterName)
       {
           System.Diagnostics.Trace.WriteLine("warning prvUnknownFormula:" +
               parSectionName + parParameterName + "section count" +
-              parSectoinCount.ToString()
+              parSectionCount.ToString()
               );
           return null;
       }
