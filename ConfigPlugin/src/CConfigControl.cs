@@ -749,7 +749,7 @@ namespace ConfigPlugin
           }
 
           int summaryDataGridWidth = 0;
-          int summaryTableHeigth = 0;
+          int summaryTableHeight = 0;
           if (prvSummaryTablePanel.InvokeRequired)
           {
               System.Diagnostics.Trace.WriteLine("prvCreateSummaryDataTables prvSummaryTablePanel.InvokeRequired");
@@ -865,7 +865,7 @@ namespace ConfigPlugin
                       summaryDataGrid.DataMember = "";
                       summaryDataGrid.BorderStyle = System.Windows.Forms.BorderStyle.None;
                       summaryDataGrid.HeaderForeColor = System.Drawing.SystemColors.ControlText;
-                      summaryDataGrid.Location = new System.Drawing.Point(0, summaryTableHeigth);
+                      summaryDataGrid.Location = new System.Drawing.Point(0, summaryTableHeight);
                       // There is one row per instance plus the header row, each one pixel taller
                       // than the preferred height, and 2 px more for the border. For example, with
                       // PreferredRowHeight 16 and pubIndexableSectionNumber 2: (16 + 1) * (2 + 1)
@@ -879,7 +879,7 @@ namespace ConfigPlugin
                       summaryDataGrid.BackgroundColor = System.Drawing.SystemColors.Control;
                       if (summaryDataGrid.Width > summaryDataGridWidth)
                           summaryDataGridWidth = summaryDataGrid.Width;
-                      summaryTableHeigth += summaryDataGrid.Height;
+                      summaryTableHeight += summaryDataGrid.Height;
                       summaryDataGrid.TabIndex = 0;
                       summaryDataGrid.FlatMode = true;
                       summaryDataGrid.ReadOnly = true;
