@@ -232,7 +232,7 @@ namespace ConfigPlugin
 		#endregion
 
         #region ICommonInterface
-        public bool NeedThisConnection(string parConnectioName)
+        public bool NeedThisConnection(string parConnectionName)
         {
             return false;
         }
